@@ -1,0 +1,456 @@
+namespace Corners.Rules {
+    using System;
+    using System.Linq;
+    using System.Collections.Generic;
+
+    using _6;
+    using _0a._2a;
+
+    /// <summary>
+    /// Legal-move generator and result judge for corners: plain one-square steps plus chains of
+    /// jumps over any occupied square, with the outcome decided by who fills the other side's
+    /// starting squares.
+    /// </summary>
+    internal class CornersMoveGenerator:_6._2Hg<_8Sg, ulong>,_6._0Lg<_8Sg,ulong,BitMoveBuffer>,_6._1Kg<_8Sg,ulong>,_6._0Kg,IGameRules
+    {
+        private const int MaxMoves=30;
+        private static readonly BoardSize BoardDimensions=new BoardSize(8,8);
+
+        /// <summary>
+        /// Shared pool for the jump-chain work lists built in CollectMoves, so each generation call
+        /// borrows rather than allocates.
+        /// </summary>
+        private static readonly BitSetPool<ulong>ChainPool=new BitSetPool<ulong>(128);
+
+        /// <summary>
+        /// The setup the game began from; its two sides' squares are the homes that CheckMove
+        /// compares against.
+        /// </summary>
+        private _8Sg startPosition;
+
+        public CornersMoveGenerator(_8Sg position)
+        {
+            startPosition=position;
+        }
+
+        public override MoveBuilder GenerateMoves(Side side,_8Sg position,int number)
+        {
+            MoveBuilder variants=new MoveBuilder(side,number);
+            MoveRecorder movesCollector=new MoveRecorder(variants);
+
+            CollectMoves(side,position,ref movesCollector);
+
+            return variants;
+        }
+
+        protected override BoardSize GetBoardSize()
+        {
+            return BoardDimensions;
+        }
+
+        /// <summary>
+        /// Возвращает множество возможных ходов для данной позиции
+        /// </summary>
+        public BitMoveBuffer CollectMoves(Side side,_8Sg position)
+        {
+            BitMoveBuffer movesCollector=BitMoveBuffer.Create();
+            CollectMoves(side,position,ref movesCollector);
+
+            return movesCollector;
+        }
+
+        /// <summary>
+        /// Regenerates the whole move list on every call, so an index taken from an earlier list is
+        /// only valid while the position and side are unchanged.
+        /// </summary>
+        protected override ulong GetMoveAt(Side side,_8Sg position,int index)
+        {
+            BitMoveBuffer movesCollector=BitMoveBuffer.Create();
+            CollectMoves(side,position,ref movesCollector);
+            if(index>=movesCollector.Count)
+            {
+                throw new ArgumentException("Index is out of range");
+            }
+
+            return movesCollector[index];
+        }
+
+        public override ulong MoveToBits(Side side,_8Sg position,Move move)
+        {
+            return this.MoveToBits(move);
+        }
+
+        public ulong MoveToBits(Move move)
+        {
+            // A plain move becomes two set bits, source and destination. Intermediate squares of a
+            // jump chain are not encoded here.
+            ulong result=0x1ul<<BitOps._4Ud(move._6he())|0x1ul<<BitOps._4Ud(move._7he());
+
+            return result;
+        }
+
+        public override Move FindMove(Side side,_8Sg position,ulong bits)
+        {
+            BitMoveBuffer movesCollector=BitMoveBuffer.Create();
+            CollectMoves(side,position,ref movesCollector);
+
+            // Relies on the bit buffer and the MoveBuilder listing moves in the same order, since
+            // both are filled by the same CollectMoves pass.
+            int move=movesCollector.IndexOf(bits);
+            if(move<0)
+            {
+                throw new Exception("Move does not correspond to the current situation");
+            }
+
+            MoveBuilder variantsCollector=this.GenerateMoves(side,position,0);
+
+            return variantsCollector[move];
+        }
+        public string DescribeMove(Side side,_8Sg position,int number,ulong bits)
+        {
+            Move move=this.FindMove(side,position,bits);
+            return move._8he();
+        }
+
+        /// <summary>
+        /// A setup is accepted only if each side's checker count matches the starting position and
+        /// every piece is a man.
+        /// </summary>
+        public override void ValidateMove(_6._8Hg setup,Side side)
+        {
+            int amountOfWhiteCheckersOnBoard=_6._0Og._1Oe(startPosition[Side._6He]);
+            if(amountOfWhiteCheckersOnBoard!=setup._7pe)
+            {
+                throw new _6._9Ng(string.Format(RuleMessages.WhiteCheckersMissing,amountOfWhiteCheckersOnBoard));
+            }
+
+            int amountOfBlackCheckersOnBoard=_6._0Og._1Oe(startPosition[Side._7He]);
+            if(amountOfBlackCheckersOnBoard!=setup._8pe)
+            {
+                throw new _6._9Ng(string.Format(RuleMessages.BlackCheckersMissing,amountOfBlackCheckersOnBoard));
+            }
+
+            if(!setup._4pe(_6._9Hg._2re))
+            {
+                throw new _6._9Ng(RuleMessages.OnlyMenMustPresent);
+            }
+        }
+
+        protected override _8Sg GetBoard()
+        {
+            return startPosition;
+        }
+
+        protected override Side GetActiveSide()
+        {
+            return Side._6He;
+        }
+
+        /// <summary>
+        /// Steps go first in four directions, then jumps; the order fixes move indices, which
+        /// FindMove and GetMoveAt depend on.
+        /// </summary>
+        private static void CollectMoves<TMoveCollection>(Side side,_8Sg position,ref TMoveCollection collection)
+        where TMoveCollection:IMoveCollection
+        {
+            ulong occupied=position._6Ze();
+            ulong empty=position._7Ze();
+            ulong checkers=position[side];
+
+            AddSimpleMoves<_6._5Fg,TMoveCollection>(side,empty,checkers,BitOps._1Xd,ref collection);
+            AddSimpleMoves<_6._6Fg,TMoveCollection>(side,empty,checkers,BitOps._4Xd,ref collection);
+            AddSimpleMoves<_6._0Gg,TMoveCollection>(side,empty,checkers,BitOps._7Xd,ref collection);
+            AddSimpleMoves<_6._9Fg,TMoveCollection>(side,empty,checkers,BitOps._8Xd,ref collection);
+
+            BitWorkList<ulong> chain=new BitWorkList<ulong>(ChainPool);
+            try
+            {
+                // Keeps only checkers that have an occupied neighbour with an empty square just
+                // beyond it in some direction, meaning they can start at least one jump.
+                ulong startCheckers=checkers&
+                (
+                    BitOps._6Ud(BitOps._6Ud(empty)&occupied)
+                    |
+BitOps._0Vd(BitOps._0Vd(empty)&occupied)
+                    |
+BitOps._4Vd(BitOps._4Vd(empty)&occupied)
+                    |
+BitOps._6Vd(BitOps._6Vd(empty)&occupied)
+                );
+                while(startCheckers!=0)
+                {
+                    ulong from=_6._0Og._5Oe(startCheckers);
+
+                    ulong over=from;
+                    // Target collects every square reached from this checker, so a chain never
+                    // lands twice on the same square and cannot loop.
+                    ulong target=from;
+
+                    chain._4ve(from);
+                    while(true)
+                    {
+                        over=chain._6ve();
+                        // Depth-first walk: the first direction that yields a new landing pushes
+                        // it and restarts from there; when none does, the top square is popped and
+                        // its parent is searched again.
+                        if(
+                            TryAddJump<_6._5Fg,TMoveCollection>(side,empty,occupied,over,BitOps._1Xd,ref target,ref chain,ref collection) ||
+TryAddJump<_6._6Fg,TMoveCollection>(side,empty,occupied,over,BitOps._4Xd,ref target,ref chain,ref collection) ||
+TryAddJump<_6._0Gg,TMoveCollection>(side,empty,occupied,over,BitOps._7Xd,ref target,ref chain,ref collection) ||
+TryAddJump<_6._9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target,ref chain,ref collection)
+                        )
+                        {
+                            continue;
+                        }
+                        chain._5ve();
+                        // Once the chain is empty again, every continuation from this checker has
+                        // been tried.
+                        if(chain._8ve())
+                        {
+                            break;
+                        }
+                    }
+
+                    // Clears this checker's lowest bit so the outer loop moves on to the next
+                    // starting checker.
+                    startCheckers^=from;
+                }
+            }
+            finally
+            {
+                chain.Dispose();
+            }
+        }
+
+        public override MoveResult CheckMove(_8Sg position,Side side,int number)
+        {
+            return CheckMove(startPosition,side,position,this._6Zc);
+        }
+        private static MoveResult CheckMove(_8Sg start,Side side,_8Sg current,int moveNumber)
+        {
+            // A side has arrived when its set of squares exactly equals the opponent's starting
+            // set.
+            bool blackArrived=current[Side._7He]==start[Side._6He];
+
+            // Only after White's move are both arrivals checked together, so Black reaching home
+            // in reply on the same move number can tie.
+            if(side==Side._6He)
+            {
+                bool whiteArrived=current[Side._6He]==start[Side._7He];
+
+                if(whiteArrived&&blackArrived)
+                {
+                    return new MoveResult(MoveOutcome._7Ce);
+                }
+                if(whiteArrived)
+                {
+                    return new MoveResult(MoveOutcome._5Ce);
+                }
+            }
+
+            if(blackArrived)
+            {
+                return new MoveResult(MoveOutcome._6Ce);
+            }
+
+            // After move 25, a side still holding any of its own starting squares is penalised;
+            // from move 30 (MaxMoves) the result becomes final.
+            if(moveNumber>25)
+            {
+                bool blackAtHome=(current[Side._7He]&start[Side._7He])!=0;
+                bool whiteAtHome=(current[Side._6He]&start[Side._6He])!=0;
+
+                if(blackAtHome&&whiteAtHome)
+                {
+                    return new MoveResult(MoveOutcome._4Ce);
+                }
+                if(blackAtHome)
+                {
+                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome._6Ce:MoveOutcome._5Ce,string.Format(RuleMessages.BlackStillHomeOnMove,moveNumber));
+                }
+                if(whiteAtHome)
+                {
+                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome._7Ce:MoveOutcome._5Ce,string.Format(RuleMessages.WhiteStillHomeOnMove,moveNumber));
+                }
+            }
+
+            // No arrival and no home penalty means the game simply continues.
+            return new MoveResult(MoveOutcome._4Ce);
+        }
+
+        protected override MovePath BuildPath(LinkedList<ulong>steps)
+        {
+            MovePath result=new MovePath();
+            foreach(ulong step in steps)
+            {
+                result._6Re(_0a._2a._9Pg._7Te(step));
+            }
+
+            return result;
+        }
+
+        protected override void ReadPath(LinkedList<ulong>steps,MovePath path)
+        {
+            steps.Clear();
+
+            foreach(PathStep step in path)
+            {
+                ulong bits=_0a._2a._9Pg._9Ue(step);
+                steps.AddLast(bits);
+            }
+        }
+
+        private static void AddSimpleMoves<TMover,TMoveCollection>(Side side,ulong empty,ulong checkers,TMover mover,ref TMoveCollection collection)
+        where TMover:IMover<ulong>
+        where TMoveCollection:IMoveCollection
+        {
+            // Shifting the empty squares back one step and masking with own checkers finds
+            // checkers whose neighbour in this direction is free.
+            ulong neighbours=mover._0Vc(empty)&checkers;
+            while(neighbours!=0)
+            {
+                ulong from=_6._0Og._5Oe(neighbours);
+
+                ulong target=mover._2Vc(from);
+                collection.AddMove(side,from,target);
+
+                neighbours^=from;
+            }
+        }
+
+        private static bool TryAddJump<TMover,TMoveCollection>(Side side,ulong empty,ulong occupied,ulong from,TMover mover,ref ulong visited,ref BitWorkList<ulong>chain,ref TMoveCollection collection)
+        where TMover:IMover<ulong>
+        where TMoveCollection:IMoveCollection
+        {
+            // True when the square next to this one is occupied and the square two steps away is
+            // empty.
+            if((mover._0Vc(mover._0Vc(empty)&occupied)&from)!=0)
+            {
+                ulong target=mover._3Vc(from,2);
+                // A landing square already reached earlier in this search is refused, which keeps
+                // the chain search finite.
+                if((visited&target)!=0)
+                {
+                    return false;
+                }
+
+                visited|=target;
+                // Each landing is recorded as a separate move, so a chain can stop at any jump
+                // along its path.
+                collection.AddChainMove(side,ref chain,target);
+                chain._4ve(target);
+
+                return true;
+            }
+
+            return false;
+        }
+
+    public MoveOutcome GetMoveResult(Side side,_8Sg position,int number)
+        {
+            return CheckMove(position,side,number)._7Be;
+        }
+
+    public MoveOutcome GetDefaultResult(Side side,_8Sg position)
+        {
+            return MoveOutcome._7Ce;
+        }
+    }
+
+    /// <summary>
+    /// Compact move list storing each move as a bitmask, where a chain keeps only its start and
+    /// final landing.
+    /// </summary>
+    internal struct BitMoveBuffer:IMoveCollection,IMoveSequence<ulong>,System.IDisposable
+    {
+        private static readonly BitSetPool<ulong>Pool=new BitSetPool<ulong>(256);
+
+        private BitStore<ulong>store;
+        /// <summary>
+        /// Iteration cursor for TryGetNext; -1 means nothing has been read yet.
+        /// </summary>
+        private int position;
+
+        public static BitMoveBuffer Create()
+        {
+            return new BitMoveBuffer()
+            {
+                store=new BitStore<ulong>(Pool),
+                position=-1,
+            };
+        }
+
+        public ulong this[int index]
+        {
+            get
+            {
+                return this.store[index];
+            }
+        }
+
+        public void AddMove(Side side,ulong from,ulong target)
+        {
+            this.store._1te(from|target);
+        }
+
+        public void AddChainMove(Side side,ref BitWorkList<ulong>chain,ulong target)
+        {
+            // The chain's bottom entry is the starting checker, so a jump move is stored as start
+            // plus final landing, matching MoveToBits.
+            this.store._1te(chain._3we()|target);
+        }
+
+        public int IndexOf(ulong bits)
+        {
+            return this.store._4te(bits);
+        }
+        public int Count
+        {
+            get
+            {
+                return this.store._7te;
+            }
+        }
+        public void Reset()
+        {
+            this.store._2te();
+            this.position=-1;
+        }
+        public bool IsEmpty
+        {
+            get
+            {
+                return this.store._6te();
+            }
+        }
+        public bool HasSingleMove
+        {
+            get
+            {
+                return this.store._7te==1;
+            }
+        }
+        /// <summary>
+        /// Advances before reading, so the first call returns index 0; after the end it keeps
+        /// returning false with bits set to 0.
+        /// </summary>
+        public bool TryGetNext(out ulong bits)
+        {
+            this.position+=1;
+            if(this.position>=this.store._7te)
+            {
+                bits=0;
+                return false;
+            }
+            else
+            {
+                bits=this.store[this.position];
+                return true;
+            }
+        }
+        public void Dispose()
+        {
+            this.store.Dispose();
+        }
+    }
+}

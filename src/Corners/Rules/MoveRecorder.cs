@@ -1,0 +1,44 @@
+namespace Corners.Rules {
+    using _6;
+    using _0a._2a;
+
+    internal class MoveRecorder:IMoveCollection
+    {
+        private MoveBuilder moves;
+
+        public MoveRecorder(MoveBuilder variants)
+        {
+            moves=variants;
+        }
+
+        public void AddMove(Side side,ulong from,ulong target)
+        {
+            Move move=new Move();
+            move._5he(MoveFactory._1Yd(new PieceRef(side,_6._9Hg._2re,false),BitOps._7Vd(from),BitOps._7Vd(target)));
+
+            this.moves._0je(move);
+        }
+
+        /// <summary>
+        /// Rebuilds a chain as consecutive hops, walking the work list from its bottom entry upward
+        /// and ending with the final landing.
+        /// </summary>
+        public void AddChainMove(Side side,ref BitWorkList<ulong>chain,ulong last)
+        {
+            Move move=new Move();
+            BoardSize current=BitOps._7Vd(chain._3we());
+            // The top entry is skipped here because the last hop goes to the last argument added
+            // afterward.
+            for(int index=chain._1we()-2;index>=0;index--)
+            {
+                BoardSize target=BitOps._7Vd(chain._7ve(index));
+                move._5he(MoveFactory._1Yd(new PieceRef(side,_6._9Hg._2re,false),current,target));
+                current=target;
+            }
+
+            move._5he(MoveFactory._1Yd(new PieceRef(side,_6._9Hg._2re,false),current,BitOps._7Vd(last)));
+
+            moves._0je(move);
+        }
+    }
+}
