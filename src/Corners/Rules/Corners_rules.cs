@@ -147,6 +147,15 @@ namespace Corners.Rules {
         }
 
         /// <summary>
+        /// The mover's bits toggle: its start goes off and its landing on.
+        /// </summary>
+        protected override _8Sg ApplyMove(_8Sg position,Side side,ulong bits)
+        {
+            position[side]^=bits;
+            return position;
+        }
+
+        /// <summary>
         /// Steps go first in four directions, then jumps; the order fixes move indices, which
         /// FindMove and GetMoveAt depend on.
         /// </summary>
@@ -266,11 +275,11 @@ TryAddJump<_6._9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref tar
                 }
                 if(blackAtHome)
                 {
-                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome._6Ce:MoveOutcome._5Ce,string.Format(RuleMessages.BlackStillHomeOnMove,moveNumber));
+                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome._5Ce:MoveOutcome._4Ce,string.Format(RuleMessages.BlackStillHomeOnMove,moveNumber));
                 }
                 if(whiteAtHome)
                 {
-                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome._7Ce:MoveOutcome._5Ce,string.Format(RuleMessages.WhiteStillHomeOnMove,moveNumber));
+                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome._6Ce:MoveOutcome._4Ce,string.Format(RuleMessages.WhiteStillHomeOnMove,moveNumber));
                 }
             }
 

@@ -1,0 +1,50 @@
+namespace _0a._2a {
+    using System.Collections.Generic;
+    using System.Globalization;
+
+    /// <summary>
+    /// One move of a game record: the move's bits in hex.
+    /// </summary>
+    internal struct PathStep
+    {
+        public PathStep(string text)
+        {
+            Text=text;
+        }
+
+        public string Text
+        {
+            get;
+        }
+    }
+
+    /// <summary>
+    /// Turns move bits into path steps and back.
+    /// </summary>
+    internal static class _9Pg
+    {
+        public static PathStep _7Te(ulong bits)
+        {
+            return new PathStep(bits.ToString("x"));
+        }
+
+        public static ulong _9Ue(PathStep step)
+        {
+            return ulong.Parse(step.Text,NumberStyles.HexNumber);
+        }
+    }
+
+    /// <summary>
+    /// A game record: the moves played, in order.
+    /// </summary>
+    internal class MovePath:List<PathStep>
+    {
+        /// <summary>
+        /// Adds a step.
+        /// </summary>
+        public void _6Re(PathStep step)
+        {
+            Add(step);
+        }
+    }
+}

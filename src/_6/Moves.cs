@@ -1,0 +1,140 @@
+namespace _6 {
+    using System.Collections.Generic;
+    using System.Linq;
+
+    /// <summary>
+    /// One hop of a move: the piece and the squares it leaves and reaches.
+    /// </summary>
+    internal struct MoveStep
+    {
+        public MoveStep(PieceRef piece,BoardSize from,BoardSize to)
+        {
+            Piece=piece;
+            From=from;
+            To=to;
+        }
+
+        public PieceRef Piece
+        {
+            get;
+        }
+
+        public BoardSize From
+        {
+            get;
+        }
+
+        public BoardSize To
+        {
+            get;
+        }
+    }
+
+    /// <summary>
+    /// Makes move steps.
+    /// </summary>
+    internal static class MoveFactory
+    {
+        public static MoveStep _1Yd(PieceRef piece,BoardSize from,BoardSize to)
+        {
+            return new MoveStep(piece,from,to);
+        }
+    }
+
+    /// <summary>
+    /// A move as its steps in order; a jump chain has one step a jump.
+    /// </summary>
+    internal class Move
+    {
+        private readonly List<MoveStep>steps=new List<MoveStep>();
+
+        /// <summary>
+        /// Appends a step.
+        /// </summary>
+        public void _5he(MoveStep step)
+        {
+            steps.Add(step);
+        }
+
+        /// <summary>
+        /// The square the move starts from.
+        /// </summary>
+        public BoardSize _6he()
+        {
+            return steps[0].From;
+        }
+
+        /// <summary>
+        /// The square the move ends on.
+        /// </summary>
+        public BoardSize _7he()
+        {
+            return steps[steps.Count-1].To;
+        }
+
+        /// <summary>
+        /// The squares the move passes, named a1..h8 and joined by '-', as "a1-c1-c3".
+        /// </summary>
+        public string _8he()
+        {
+            return string.Join("-",new[]{_6he()}.Concat(steps.Select(step=>step.To)).Select(square=>(char)('a'+square.X)+(square.Y+1).ToString()));
+        }
+    }
+
+    /// <summary>
+    /// The moves one side may play at one move number.
+    /// </summary>
+    internal class MoveBuilder:List<Move>
+    {
+        public MoveBuilder(Side side,int number)
+        {
+            Side=side;
+            Number=number;
+        }
+
+        public Side Side
+        {
+            get;
+        }
+
+        public int Number
+        {
+            get;
+        }
+
+        /// <summary>
+        /// Adds a move.
+        /// </summary>
+        public void _0je(Move move)
+        {
+            Add(move);
+        }
+    }
+
+    /// <summary>
+    /// Bit counting on bitboards.
+    /// </summary>
+    internal static class _0Og
+    {
+        /// <summary>
+        /// The number of set bits.
+        /// </summary>
+        public static int _1Oe(ulong bits)
+        {
+            int count=0;
+            for(;bits!=0;bits&=bits-1)
+            {
+                count++;
+            }
+            return count;
+        }
+
+        /// <summary>
+        /// The lowest set bit, alone.
+        /// </summary>
+        public static ulong _5Oe(ulong bits)
+        {
+            return bits&(~bits+1);
+        }
+    }
+}
