@@ -14,7 +14,7 @@ namespace Corners.Tests
         // One checker a side: White on a1, Black on h8.
         static readonly _8Sg Lone = new _8Sg(1ul, 1ul << 63);
 
-        static ulong Bit(string square) => 1ul << ((square[1] - '1') * 8 + square[0] - 'a');
+        internal static ulong Bit(string square) => 1ul << ((square[1] - '1') * 8 + square[0] - 'a');
 
         static string[] Moves(CornersMoveGenerator game) =>
             game.GenerateMoves(game.ActiveSide, game.Position, game.MoveNumber).Select(m => m._8he()).ToArray();
