@@ -18,6 +18,7 @@ namespace _2._3
     {
         private readonly string files;
         private bool hints;
+        private bool over;
         private string[] lastMoves;
         private TimeSpan[] spent;
         private DateTime turnStarted;
@@ -83,7 +84,7 @@ namespace _2._3
         /// </summary>
         public void ClickSquare(BoardSize square)
         {
-            if (Outcome(Result()) != MoveOutcome._4Ce)
+            if (over)
                 return;
             ulong bit = 1ul << BitOps._4Ud(square);
             Side side = Game.ActiveSide;
@@ -198,34 +199,22 @@ namespace _2._3
             }
         }
 
-        private MoveResult Result()
-        {
-            return Game.CheckMove(Game.Position, Game.ActiveSide, Game.MoveNumber);
-        }
-
-        /// <summary>
-        /// The result's outcome, or GetDefaultResult's when the side to move has no move.
-        /// </summary>
-        private MoveOutcome Outcome(MoveResult result)
-        {
-            BitMoveBuffer moves = Game.CollectMoves(Game.ActiveSide, Game.Position);
-            bool stuck = moves.IsEmpty;
-            moves.Dispose();
-            return stuck ? Game.GetDefaultResult(Game.ActiveSide, Game.Position) : result._7Be;
-        }
-
         private string Clock(Side side)
         {
             TimeSpan time = spent[(int)side];
-            if (side == Game.ActiveSide && Outcome(Result()) == MoveOutcome._4Ce)
+            if (side == Game.ActiveSide && !over)
                 time += DateTime.Now - turnStarted;
             return string.Format("{0}:{1:00}", (int)time.TotalMinutes, time.Seconds);
         }
 
         private void Changed(string name, string message = null)
         {
-            MoveResult result = Result();
-            MoveOutcome outcome = Outcome(result);
+            MoveResult result = Game.CheckMove(Game.Position, Game.ActiveSide, Game.MoveNumber);
+            BitMoveBuffer moves = Game.CollectMoves(Game.ActiveSide, Game.Position);
+            // When the side to move has no move, the outcome is GetDefaultResult's.
+            MoveOutcome outcome = moves.IsEmpty ? Game.GetDefaultResult(Game.ActiveSide, Game.Position) : result._7Be;
+            moves.Dispose();
+            over = outcome != MoveOutcome._4Ce;
             string words = outcome == MoveOutcome._5Ce ? "White wins" : outcome == MoveOutcome._6Ce ? "Black wins" : outcome == MoveOutcome._7Ce ? "Draw" : null;
             Status = message ?? string.Join(" ", new[] { result.Message, words }.Where(text => text != null));
             foreach (Side side in new[] { Side._6He, Side._7He })
