@@ -69,8 +69,10 @@ namespace _2._3
             get
             {
                 ulong landings = 0;
+                if (!hints || Selected == 0)
+                    return landings;
                 BitMoveBuffer moves = Game.CollectMoves(Game.ActiveSide, Game.Position);
-                for (int index = 0; hints && index < moves.Count; index++)
+                for (int index = 0; index < moves.Count; index++)
                     if ((moves[index] & Selected) != 0)
                         landings |= moves[index] & ~Selected;
                 moves.Dispose();
