@@ -69,10 +69,13 @@ namespace Corners.Rules {
             CollectMoves(side,position,ref movesCollector);
             if(index>=movesCollector.Count)
             {
+                movesCollector.Dispose();
                 throw new ArgumentException("Index is out of range");
             }
 
-            return movesCollector[index];
+            ulong move=movesCollector[index];
+            movesCollector.Dispose();
+            return move;
         }
 
         public override ulong MoveToBits(Side side,_8Sg position,Move move)
@@ -97,6 +100,7 @@ namespace Corners.Rules {
             // Relies on the bit buffer and the MoveBuilder listing moves in the same order, since
             // both are filled by the same CollectMoves pass.
             int move=movesCollector.IndexOf(bits);
+            movesCollector.Dispose();
             if(move<0)
             {
                 throw new Exception("Move does not correspond to the current situation");
