@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
-using _0a._2a;
-using _6;
+using Corners.Bits;
+using Corners.Engine;
 using Corners.Rules;
 using Xunit;
 

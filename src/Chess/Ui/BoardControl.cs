@@ -1,8 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
-using _0a._2a;
-using _2._3;
-using _6;
+using Chess.Presenters;
+using Corners.Bits;
+using Corners.Engine;
 
 namespace Chess.Ui
 {

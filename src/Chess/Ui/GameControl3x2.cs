@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
-using _4._5._4a;
+using Chess.Controls;
+using Chess.Presenters;
 using System.Windows.Forms;
 
 namespace Chess.Ui
@@ -24,7 +25,7 @@ namespace Chess.Ui
             InitializeComponent();
         }
 
-        public GameControl3x2(_2._3.GamePresenter presenter):base(presenter)
+        public GameControl3x2(GamePresenter presenter):base(presenter)
         {
             InitializeComponent();
             // This has to run after InitializeComponent, because the buttons must exist before

@@ -1,7 +1,8 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using _4._5._4a;
+using Chess.Controls;
+using Chess.Presenters;
 
 namespace Chess.Ui
 {
@@ -20,7 +21,7 @@ namespace Chess.Ui
             InitializeComponent();
         }
 
-        public GameControl3x5(_2._3.GamePresenter ctrl)
+        public GameControl3x5(GamePresenter ctrl)
             : base(ctrl)
         {
             InitializeComponent();

@@ -1,8 +1,8 @@
 using System.Drawing;
 using System.Windows.Forms;
-using _2._3;
-using _4._5._4a;
-using _6;
+using Chess.Controls;
+using Chess.Presenters;
+using Corners.Engine;
 
 namespace Chess.Ui
 {

@@ -3,15 +3,15 @@ namespace Corners.Rules {
     using System.Linq;
     using System.Collections.Generic;
 
-    using _6;
-    using _0a._2a;
+    using Corners.Engine;
+    using Corners.Bits;
 
     /// <summary>
     /// Legal-move generator and result judge for corners: plain one-square steps plus chains of
     /// jumps over any occupied square, with the outcome decided by who fills the other side's
     /// starting squares.
     /// </summary>
-    internal class CornersMoveGenerator:_6._2Hg<_8Sg, ulong>,_6._0Lg<_8Sg,ulong,BitMoveBuffer>,_6._1Kg<_8Sg,ulong>,_6._0Kg,IGameRules
+    internal class CornersMoveGenerator:_2Hg<_8Sg, ulong>,_0Lg<_8Sg,ulong,BitMoveBuffer>,_1Kg<_8Sg,ulong>,_0Kg,IGameRules
     {
         private const int MaxMoves=30;
         private static readonly BoardSize BoardDimensions=new BoardSize(8,8);
@@ -120,23 +120,23 @@ namespace Corners.Rules {
         /// A setup is accepted only if each side's checker count matches the starting position and
         /// every piece is a man.
         /// </summary>
-        public override void ValidateMove(_6._8Hg setup,Side side)
+        public override void ValidateMove(_8Hg setup,Side side)
         {
-            int amountOfWhiteCheckersOnBoard=_6._0Og._1Oe(startPosition[Side._6He]);
+            int amountOfWhiteCheckersOnBoard=_0Og._1Oe(startPosition[Side._6He]);
             if(amountOfWhiteCheckersOnBoard!=setup._7pe)
             {
-                throw new _6._9Ng(string.Format(RuleMessages.WhiteCheckersMissing,amountOfWhiteCheckersOnBoard));
+                throw new _9Ng(string.Format(RuleMessages.WhiteCheckersMissing,amountOfWhiteCheckersOnBoard));
             }
 
-            int amountOfBlackCheckersOnBoard=_6._0Og._1Oe(startPosition[Side._7He]);
+            int amountOfBlackCheckersOnBoard=_0Og._1Oe(startPosition[Side._7He]);
             if(amountOfBlackCheckersOnBoard!=setup._8pe)
             {
-                throw new _6._9Ng(string.Format(RuleMessages.BlackCheckersMissing,amountOfBlackCheckersOnBoard));
+                throw new _9Ng(string.Format(RuleMessages.BlackCheckersMissing,amountOfBlackCheckersOnBoard));
             }
 
-            if(!setup._4pe(_6._9Hg._2re))
+            if(!setup._4pe(_9Hg._2re))
             {
-                throw new _6._9Ng(RuleMessages.OnlyMenMustPresent);
+                throw new _9Ng(RuleMessages.OnlyMenMustPresent);
             }
         }
 
@@ -170,10 +170,10 @@ namespace Corners.Rules {
             ulong empty=position._7Ze();
             ulong checkers=position[side];
 
-            AddSimpleMoves<_6._5Fg,TMoveCollection>(side,empty,checkers,BitOps._1Xd,ref collection);
-            AddSimpleMoves<_6._6Fg,TMoveCollection>(side,empty,checkers,BitOps._4Xd,ref collection);
-            AddSimpleMoves<_6._0Gg,TMoveCollection>(side,empty,checkers,BitOps._7Xd,ref collection);
-            AddSimpleMoves<_6._9Fg,TMoveCollection>(side,empty,checkers,BitOps._8Xd,ref collection);
+            AddSimpleMoves<_5Fg,TMoveCollection>(side,empty,checkers,BitOps._1Xd,ref collection);
+            AddSimpleMoves<_6Fg,TMoveCollection>(side,empty,checkers,BitOps._4Xd,ref collection);
+            AddSimpleMoves<_0Gg,TMoveCollection>(side,empty,checkers,BitOps._7Xd,ref collection);
+            AddSimpleMoves<_9Fg,TMoveCollection>(side,empty,checkers,BitOps._8Xd,ref collection);
 
             BitWorkList<ulong> chain=new BitWorkList<ulong>(ChainPool);
             try
@@ -192,7 +192,7 @@ BitOps._6Vd(BitOps._6Vd(empty)&occupied)
                 );
                 while(startCheckers!=0)
                 {
-                    ulong from=_6._0Og._5Oe(startCheckers);
+                    ulong from=_0Og._5Oe(startCheckers);
 
                     ulong over=from;
                     // Target collects every square reached from this checker, so a chain never
@@ -207,10 +207,10 @@ BitOps._6Vd(BitOps._6Vd(empty)&occupied)
                         // it and restarts from there; when none does, the top square is popped and
                         // its parent is searched again.
                         if(
-                            TryAddJump<_6._5Fg,TMoveCollection>(side,empty,occupied,over,BitOps._1Xd,ref target,ref chain,ref collection) ||
-TryAddJump<_6._6Fg,TMoveCollection>(side,empty,occupied,over,BitOps._4Xd,ref target,ref chain,ref collection) ||
-TryAddJump<_6._0Gg,TMoveCollection>(side,empty,occupied,over,BitOps._7Xd,ref target,ref chain,ref collection) ||
-TryAddJump<_6._9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target,ref chain,ref collection)
+                            TryAddJump<_5Fg,TMoveCollection>(side,empty,occupied,over,BitOps._1Xd,ref target,ref chain,ref collection) ||
+TryAddJump<_6Fg,TMoveCollection>(side,empty,occupied,over,BitOps._4Xd,ref target,ref chain,ref collection) ||
+TryAddJump<_0Gg,TMoveCollection>(side,empty,occupied,over,BitOps._7Xd,ref target,ref chain,ref collection) ||
+TryAddJump<_9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target,ref chain,ref collection)
                         )
                         {
                             continue;
@@ -296,7 +296,7 @@ TryAddJump<_6._9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref tar
             MovePath result=new MovePath();
             foreach(ulong step in steps)
             {
-                result._6Re(_0a._2a._9Pg._7Te(step));
+                result._6Re(_9Pg._7Te(step));
             }
 
             return result;
@@ -308,7 +308,7 @@ TryAddJump<_6._9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref tar
 
             foreach(PathStep step in path)
             {
-                ulong bits=_0a._2a._9Pg._9Ue(step);
+                ulong bits=_9Pg._9Ue(step);
                 steps.AddLast(bits);
             }
         }
@@ -322,7 +322,7 @@ TryAddJump<_6._9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref tar
             ulong neighbours=mover._0Vc(empty)&checkers;
             while(neighbours!=0)
             {
-                ulong from=_6._0Og._5Oe(neighbours);
+                ulong from=_0Og._5Oe(neighbours);
 
                 ulong target=mover._2Vc(from);
                 collection.AddMove(side,from,target);

@@ -1,6 +1,6 @@
 namespace Corners.Rules {
-    using _6;
-    using _0a._2a;
+    using Corners.Engine;
+    using Corners.Bits;
 
     /// <summary>
     /// Receives the moves that CornersMoveGenerator finds: steps, and each landing of a jump chain.

@@ -1,6 +1,6 @@
 namespace Corners.Rules {
-    using _6;
-    using _0a._2a;
+    using Corners.Engine;
+    using Corners.Bits;
 
     internal class MoveRecorder:IMoveCollection
     {
@@ -14,7 +14,7 @@ namespace Corners.Rules {
         public void AddMove(Side side,ulong from,ulong target)
         {
             Move move=new Move();
-            move._5he(MoveFactory._1Yd(new PieceRef(side,_6._9Hg._2re,false),BitOps._7Vd(from),BitOps._7Vd(target)));
+            move._5he(MoveFactory._1Yd(new PieceRef(side,_9Hg._2re,false),BitOps._7Vd(from),BitOps._7Vd(target)));
 
             this.moves._0je(move);
         }
@@ -32,11 +32,11 @@ namespace Corners.Rules {
             for(int index=chain._1we()-2;index>=0;index--)
             {
                 BoardSize target=BitOps._7Vd(chain._7ve(index));
-                move._5he(MoveFactory._1Yd(new PieceRef(side,_6._9Hg._2re,false),current,target));
+                move._5he(MoveFactory._1Yd(new PieceRef(side,_9Hg._2re,false),current,target));
                 current=target;
             }
 
-            move._5he(MoveFactory._1Yd(new PieceRef(side,_6._9Hg._2re,false),current,BitOps._7Vd(last)));
+            move._5he(MoveFactory._1Yd(new PieceRef(side,_9Hg._2re,false),current,BitOps._7Vd(last)));
 
             moves._0je(move);
         }

@@ -1,9 +1,9 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using _6;
+using Corners.Engine;
 
-namespace _4._5._4a
+namespace Chess.Controls
 {
     /// <summary>
     /// A panel that stretches its BackgroundImage over itself.

@@ -1,6 +1,6 @@
 using System.Drawing;
 
-namespace _4._5._4a
+namespace Chess.Controls
 {
     /// <summary>
     /// A skin: the images of the panels and the buttons.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 
-namespace _4._5._4a
+namespace Chess.Controls
 {
     /// <summary>
     /// Something a user clicks to run a command.

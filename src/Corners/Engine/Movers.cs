@@ -1,5 +1,5 @@
-namespace _6 {
-    using _0a._2a;
+namespace Corners.Engine {
+    using Corners.Bits;
 
     /// <summary>
     /// Shifts a set of squares one way across the board; nothing wraps from one edge to the other.

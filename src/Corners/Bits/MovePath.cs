@@ -1,4 +1,4 @@
-namespace _0a._2a {
+namespace Corners.Bits {
     using System.Collections.Generic;
     using System.Globalization;
 

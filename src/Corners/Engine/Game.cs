@@ -1,7 +1,7 @@
-namespace _6 {
+namespace Corners.Engine {
     using System.Collections.Generic;
 
-    using _0a._2a;
+    using Corners.Bits;
 
     /// <summary>
     /// Lists every move a side has in a position, as a buffer of move bits.

@@ -1,5 +1,5 @@
-namespace _0a._2a {
-    using _6;
+namespace Corners.Bits {
+    using Corners.Engine;
 
     /// <summary>
     /// Shared movers and the shifts behind them, on bitboards with bit index row*8+column.

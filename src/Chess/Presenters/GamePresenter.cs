@@ -4,11 +4,11 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using _0a._2a;
-using _6;
+using Corners.Bits;
+using Corners.Engine;
 using Corners.Rules;
 
-namespace _2._3
+namespace Chess.Presenters
 {
     /// <summary>
     /// Joins a corners game to its views: the clicks on squares, the commands, the labels and the

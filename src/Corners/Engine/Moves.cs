@@ -1,4 +1,4 @@
-namespace _6 {
+namespace Corners.Engine {
     using System.Collections.Generic;
     using System.Linq;
 
