@@ -51,7 +51,7 @@ namespace Corners.Tests
             ClickCell(view, to[0] - 'a', '8' - to[1]);
         }
 
-        static Form Open(_8Sg start)
+        static Form Open(BitBoard start)
         {
             var form = new Form();
             form.Controls.Add(new GameControl3x2(new GamePresenter(new CornersMoveGenerator(start), "")));
@@ -79,31 +79,31 @@ namespace Corners.Tests
             {
                 Assert.Equal("Corners 4x3", form.Text);
                 Assert.IsType<GameControl3x5>(View(form));
-                Assert.Equal(new _8Sg(0x0F0F0Ful, 0xF0F0F0ul << 40), Presenter(View(form)).Game.Position);
+                Assert.Equal(new BitBoard(0x0F0F0Ful, 0xF0F0F0ul << 40), Presenter(View(form)).Game.Position);
             }
         }
 
         [Fact]
         public void ClicksPlayAChainToTheClickedLandingAndSwapTheLabels()
         {
-            using (var form = Open(new _8Sg(Bit("a1"), Bit("b1") | Bit("c2"))))
+            using (var form = Open(new BitBoard(Bit("a1"), Bit("b1") | Bit("c2"))))
             {
                 var view = View(form);
                 Move(view, "a1", "c3");
-                Assert.Equal(Bit("c3"), Presenter(view).Game.Position[Side._6He]);
+                Assert.Equal(Bit("c3"), Presenter(view).Game.Position[Side.White]);
                 Assert.Equal("a1-c1-c3", Label(view, "lblWhiteLastMove").Text);
                 Assert.True(Label(view, "lblWhiteLastMove").Visible && Label(view, "lblBlackToMove").Visible);
                 Assert.False(Label(view, "lblWhiteToMove").Visible || Label(view, "lblBlackLastMove").Visible);
                 Move(view, "b1", "e5");
-                Assert.Equal(Bit("b1") | Bit("c2"), Presenter(view).Game.Position[Side._7He]);
-                Assert.Equal(Side._7He, Presenter(view).Game.ActiveSide);
+                Assert.Equal(Bit("b1") | Bit("c2"), Presenter(view).Game.Position[Side.Black]);
+                Assert.Equal(Side.Black, Presenter(view).Game.ActiveSide);
             }
         }
 
         [Fact]
         public void StatusWarnsAfterMove25AndEndsTheGameAtMove30()
         {
-            using (var form = Open(new _8Sg(Bit("a1"), Bit("g8") | Bit("h8"))))
+            using (var form = Open(new BitBoard(Bit("a1"), Bit("g8") | Bit("h8"))))
             {
                 var view = View(form);
                 for (int move = 1; move < 30; move++)
@@ -118,7 +118,7 @@ namespace Corners.Tests
                 }
                 Assert.Equal("Black is still at home on move 30 White wins", Label(view, "lblGameStatus").Text);
                 Move(view, "a2", "a3");
-                Assert.Equal(Bit("a2"), Presenter(view).Game.Position[Side._6He]);
+                Assert.Equal(Bit("a2"), Presenter(view).Game.Position[Side.White]);
             }
         }
 
@@ -214,12 +214,12 @@ namespace Corners.Tests
             {
                 var view = View(form);
                 var game = Presenter(view).Game;
-                Assert.Equal(Start3x3[Side._6He] ^ Bit("c3") ^ Bit("c4") ^ Bit("a2") ^ Bit("a4"), game.Position[Side._6He]);
-                Assert.Equal(Side._7He, game.ActiveSide);
+                Assert.Equal(Start3x3[Side.White] ^ Bit("c3") ^ Bit("c4") ^ Bit("a2") ^ Bit("a4"), game.Position[Side.White]);
+                Assert.Equal(Side.Black, game.ActiveSide);
                 Assert.Equal(2, game.MoveNumber);
                 Press(view, "btUndo");
                 Press(view, "btUndo");
-                Assert.Equal(Start3x3[Side._6He] ^ Bit("c3") ^ Bit("c4"), game.Position[Side._6He]);
+                Assert.Equal(Start3x3[Side.White] ^ Bit("c3") ^ Bit("c4"), game.Position[Side.White]);
             }
         }
 

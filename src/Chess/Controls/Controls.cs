@@ -116,7 +116,7 @@ namespace Chess.Controls
                 return;
             int slot = Width / MaxItemCount;
             for (int index = 0; index < dataSource.Count; index++)
-                e.Graphics.FillEllipse(dataSource[index].Side == Side._6He ? Brushes.White : Brushes.Black,
+                e.Graphics.FillEllipse(dataSource[index].Side == Side.White ? Brushes.White : Brushes.Black,
                     index * slot, 0, System.Math.Min(slot, Height), System.Math.Min(slot, Height));
         }
     }

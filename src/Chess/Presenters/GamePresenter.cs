@@ -45,19 +45,19 @@ namespace Chess.Presenters
         /// <summary>
         /// The number of checkers a side starts with.
         /// </summary>
-        public int SideMaxItemCount => _0Og._1Oe(Game.Start[Side._6He]);
+        public int SideMaxItemCount => BitMath.CountBits(Game.Start[Side.White]);
 
         public BindingList<PieceRef> KilledWhite { get; } = new BindingList<PieceRef>();
 
         public BindingList<PieceRef> KilledBlack { get; } = new BindingList<PieceRef>();
 
-        public string WhiteLastMove => lastMoves[(int)Side._6He];
+        public string WhiteLastMove => lastMoves[(int)Side.White];
 
-        public string BlackLastMove => lastMoves[(int)Side._7He];
+        public string BlackLastMove => lastMoves[(int)Side.Black];
 
-        public string WhiteTime => Clock(Side._6He);
+        public string WhiteTime => Clock(Side.White);
 
-        public string BlackTime => Clock(Side._7He);
+        public string BlackTime => Clock(Side.Black);
 
         public string Status { get; private set; }
 
@@ -154,7 +154,7 @@ namespace Chess.Presenters
         {
             char[] squares = new char[64];
             for (int index = 0; index < 64; index++)
-                squares[(7 - index / 8) * 8 + index % 8] = (Game.Start[Side._6He] >> index & 1) != 0 ? 'w' : (Game.Start[Side._7He] >> index & 1) != 0 ? 'b' : '.';
+                squares[(7 - index / 8) * 8 + index % 8] = (Game.Start[Side.White] >> index & 1) != 0 ? 'w' : (Game.Start[Side.Black] >> index & 1) != 0 ? 'b' : '.';
             IEnumerable<string> board = Enumerable.Range(0, 8).Select(row => new string(squares, row * 8, 8));
             File.WriteAllLines(path, board.Concat(Game.SavePath().Select(step => step.Text)));
         }
@@ -166,15 +166,15 @@ namespace Chess.Presenters
         public void Load(string path)
         {
             string[] lines = File.ReadAllLines(path);
-            _8Hg setup = new _8Hg();
-            _8Sg start = new _8Sg();
+            Setup setup = new Setup();
+            BitBoard start = new BitBoard();
             for (int index = 0; index < 64; index++)
             {
                 char square = lines[7 - index / 8][index % 8];
                 if (square == '.')
                     continue;
-                Side side = char.ToLower(square) == 'w' ? Side._6He : Side._7He;
-                setup.Add(new PieceRef(side, char.IsUpper(square) ? _9Hg.King : _9Hg._2re, false));
+                Side side = char.ToLower(square) == 'w' ? Side.White : Side.Black;
+                setup.Add(new PieceRef(side, char.IsUpper(square) ? PieceKind.King : PieceKind.Man, false));
                 start[side] |= 1ul << index;
             }
             MovePath moves = new MovePath();
@@ -182,9 +182,9 @@ namespace Chess.Presenters
                 moves._6Re(new PathStep(line));
             try
             {
-                Game.ValidateMove(setup, Side._6He);
+                Game.ValidateMove(setup, Side.White);
             }
-            catch (_9Ng error)
+            catch (SetupException error)
             {
                 Changed("", error.Message);
                 return;
@@ -214,17 +214,17 @@ namespace Chess.Presenters
             MoveResult result = Game.CheckMove(Game.Position, Game.ActiveSide, Game.MoveNumber);
             BitMoveBuffer moves = Game.CollectMoves(Game.ActiveSide, Game.Position);
             // When the side to move has no move, the outcome is GetDefaultResult's.
-            MoveOutcome outcome = moves.IsEmpty ? Game.GetDefaultResult(Game.ActiveSide, Game.Position) : result._7Be;
+            MoveOutcome outcome = moves.IsEmpty ? Game.GetDefaultResult(Game.ActiveSide, Game.Position) : result.Outcome;
             moves.Dispose();
-            over = outcome != MoveOutcome._4Ce;
-            string words = outcome == MoveOutcome._5Ce ? "White wins" : outcome == MoveOutcome._6Ce ? "Black wins" : outcome == MoveOutcome._7Ce ? "Draw" : null;
+            over = outcome != MoveOutcome.InProgress;
+            string words = outcome == MoveOutcome.WhiteWins ? "White wins" : outcome == MoveOutcome.BlackWins ? "Black wins" : outcome == MoveOutcome.Draw ? "Draw" : null;
             Status = message ?? string.Join(" ", new[] { result.Message, words }.Where(text => text != null));
-            foreach (Side side in new[] { Side._6He, Side._7He })
+            foreach (Side side in new[] { Side.White, Side.Black })
             {
-                BindingList<PieceRef> killed = side == Side._6He ? KilledWhite : KilledBlack;
+                BindingList<PieceRef> killed = side == Side.White ? KilledWhite : KilledBlack;
                 killed.Clear();
-                for (int count = _0Og._1Oe(Game.Position[side]); count < _0Og._1Oe(Game.Start[side]); count++)
-                    killed.Add(new PieceRef(side, _9Hg._2re, true));
+                for (int count = BitMath.CountBits(Game.Position[side]); count < BitMath.CountBits(Game.Start[side]); count++)
+                    killed.Add(new PieceRef(side, PieceKind.Man, true));
             }
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }

@@ -26,7 +26,7 @@ namespace Chess.Ui
             if (Presenter == null)
                 return;
             BoardSize size = Presenter.Game.Size;
-            _8Sg position = Presenter.Game.Position;
+            BitBoard position = Presenter.Game.Position;
             ulong hints = Presenter.Hints;
             int width = Width / size.X, height = Height / size.Y;
             for (int column = 0; column < size.X; column++)
@@ -37,9 +37,9 @@ namespace Chess.Ui
                     Rectangle cell = new Rectangle(column * width, row * height, width, height);
                     e.Graphics.FillRectangle((Presenter.Selected & bit) != 0 ? Brushes.Gold : (square.X + square.Y) % 2 == 0 ? Brushes.Sienna : Brushes.BurlyWood, cell);
                     cell.Inflate(-width / 8, -height / 8);
-                    if ((position[Side._6He] & bit) != 0)
+                    if ((position[Side.White] & bit) != 0)
                         e.Graphics.FillEllipse(Brushes.White, cell);
-                    else if ((position[Side._7He] & bit) != 0)
+                    else if ((position[Side.Black] & bit) != 0)
                         e.Graphics.FillEllipse(Brushes.Black, cell);
                     else if ((hints & bit) != 0)
                         e.Graphics.FillEllipse(Brushes.LimeGreen, Rectangle.Inflate(cell, -width / 4, -height / 4));

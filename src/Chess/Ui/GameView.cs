@@ -63,7 +63,7 @@ namespace Chess.Ui
 
         private void RefreshView(string property)
         {
-            bool whiteToMove = _presenter.Game.ActiveSide == Side._6He;
+            bool whiteToMove = _presenter.Game.ActiveSide == Side.White;
             lblGameStatus.Text = _presenter.Status;
             lblWhiteTime.Text = _presenter.WhiteTime;
             lblBlackTime.Text = _presenter.BlackTime;

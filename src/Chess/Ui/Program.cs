@@ -47,7 +47,7 @@ namespace Chess.Ui
                     white |= 1ul << index;
                     black |= 1ul << (63 - index);
                 }
-            GamePresenter presenter = new GamePresenter(new CornersMoveGenerator(new _8Sg(white, black)), files);
+            GamePresenter presenter = new GamePresenter(new CornersMoveGenerator(new BitBoard(white, black)), files);
             if (args.Length > 1)
                 presenter.Load(args[1]);
             GameView view = screenWidth < 320 ? new GameControl3x5(presenter) : new GameControl3x2(presenter);

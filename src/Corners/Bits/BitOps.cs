@@ -9,10 +9,10 @@ namespace Corners.Bits {
         private const ulong FileA=0x0101010101010101ul;
         private const ulong FileH=0x8080808080808080ul;
 
-        public static readonly _5Fg _1Xd=new _5Fg();
-        public static readonly _6Fg _4Xd=new _6Fg();
-        public static readonly _0Gg _7Xd=new _0Gg();
-        public static readonly _9Fg _8Xd=new _9Fg();
+        public static readonly UpMover _1Xd=new UpMover();
+        public static readonly DownMover _4Xd=new DownMover();
+        public static readonly RightMover _7Xd=new RightMover();
+        public static readonly LeftMover _8Xd=new LeftMover();
 
         /// <summary>
         /// The squares whose neighbour one step up is in the set.

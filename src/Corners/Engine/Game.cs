@@ -6,7 +6,7 @@ namespace Corners.Engine {
     /// <summary>
     /// Lists every move a side has in a position, as a buffer of move bits.
     /// </summary>
-    internal interface _0Lg<TPos,TBits,TBuffer>
+    internal interface IMoveCollector<TPos,TBits,TBuffer>
     {
         TBuffer CollectMoves(Side side,TPos position);
     }
@@ -14,7 +14,7 @@ namespace Corners.Engine {
     /// <summary>
     /// Names a move given by its bits.
     /// </summary>
-    internal interface _1Kg<TPos,TBits>
+    internal interface IMoveDescriber<TPos,TBits>
     {
         string DescribeMove(Side side,TPos position,int number,TBits bits);
     }
@@ -22,7 +22,7 @@ namespace Corners.Engine {
     /// <summary>
     /// Turns a move into its bits.
     /// </summary>
-    internal interface _0Kg
+    internal interface IMoveEncoder
     {
         ulong MoveToBits(Move move);
     }
@@ -32,20 +32,20 @@ namespace Corners.Engine {
     /// </summary>
     internal interface IGameRules
     {
-        MoveOutcome GetMoveResult(Side side,_8Sg position,int number);
-        MoveOutcome GetDefaultResult(Side side,_8Sg position);
+        MoveOutcome GetMoveResult(Side side,BitBoard position,int number);
+        MoveOutcome GetDefaultResult(Side side,BitBoard position);
     }
 
     /// <summary>
     /// The game being played: its start, position, side to move and moves, with the rules left to a
     /// derived class.
     /// </summary>
-    internal abstract class _2Hg<TPos,TBits>
+    internal abstract class BoardGame<TPos,TBits>
     {
         /// <summary>
         /// The number of the move being played; it goes up once both sides have played.
         /// </summary>
-        protected int _6Zc;
+        protected int moveNumber;
 
         private readonly LinkedList<TBits>moves=new LinkedList<TBits>();
 
@@ -77,7 +77,7 @@ namespace Corners.Engine {
         {
             get
             {
-                return _6Zc;
+                return moveNumber;
             }
         }
 
@@ -158,16 +158,16 @@ namespace Corners.Engine {
             Start=start;
             Position=start;
             ActiveSide=GetActiveSide();
-            _6Zc=1;
+            moveNumber=1;
         }
 
         private void Play(TBits bits)
         {
             Position=ApplyMove(Position,ActiveSide,bits);
-            ActiveSide=ActiveSide==Side._6He?Side._7He:Side._6He;
+            ActiveSide=ActiveSide==Side.White?Side.Black:Side.White;
             if(ActiveSide==GetActiveSide())
             {
-                _6Zc++;
+                moveNumber++;
             }
         }
 
@@ -182,9 +182,9 @@ namespace Corners.Engine {
         public abstract Move FindMove(Side side,TPos position,TBits bits);
 
         /// <summary>
-        /// Throws _9Ng when the rules refuse the setup.
+        /// Throws SetupException when the rules refuse the setup.
         /// </summary>
-        public abstract void ValidateMove(_8Hg setup,Side side);
+        public abstract void ValidateMove(Setup setup,Side side);
 
         protected abstract TPos GetBoard();
 

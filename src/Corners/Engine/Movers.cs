@@ -9,100 +9,100 @@ namespace Corners.Engine {
         /// <summary>
         /// The squares whose neighbour one step ahead is in the set.
         /// </summary>
-        T _0Vc(T squares);
+        T Behind(T squares);
 
         /// <summary>
         /// The set moved one step ahead.
         /// </summary>
-        T _2Vc(T squares);
+        T Ahead(T squares);
 
         /// <summary>
         /// The set moved n steps ahead.
         /// </summary>
-        T _3Vc(T squares,int n);
+        T AheadBy(T squares,int n);
     }
 
     /// <summary>
     /// Moves squares up, towards rank 8.
     /// </summary>
-    internal struct _5Fg:IMover<ulong>
+    internal struct UpMover:IMover<ulong>
     {
-        public ulong _0Vc(ulong squares)
+        public ulong Behind(ulong squares)
         {
             return BitOps._6Ud(squares);
         }
 
-        public ulong _2Vc(ulong squares)
+        public ulong Ahead(ulong squares)
         {
             return BitOps._0Vd(squares);
         }
 
-        public ulong _3Vc(ulong squares,int n)
+        public ulong AheadBy(ulong squares,int n)
         {
-            return n==0?squares:_3Vc(_2Vc(squares),n-1);
+            return n==0?squares:AheadBy(Ahead(squares),n-1);
         }
     }
 
     /// <summary>
     /// Moves squares down, towards rank 1.
     /// </summary>
-    internal struct _6Fg:IMover<ulong>
+    internal struct DownMover:IMover<ulong>
     {
-        public ulong _0Vc(ulong squares)
+        public ulong Behind(ulong squares)
         {
             return BitOps._0Vd(squares);
         }
 
-        public ulong _2Vc(ulong squares)
+        public ulong Ahead(ulong squares)
         {
             return BitOps._6Ud(squares);
         }
 
-        public ulong _3Vc(ulong squares,int n)
+        public ulong AheadBy(ulong squares,int n)
         {
-            return n==0?squares:_3Vc(_2Vc(squares),n-1);
+            return n==0?squares:AheadBy(Ahead(squares),n-1);
         }
     }
 
     /// <summary>
     /// Moves squares right, towards the h file.
     /// </summary>
-    internal struct _0Gg:IMover<ulong>
+    internal struct RightMover:IMover<ulong>
     {
-        public ulong _0Vc(ulong squares)
+        public ulong Behind(ulong squares)
         {
             return BitOps._4Vd(squares);
         }
 
-        public ulong _2Vc(ulong squares)
+        public ulong Ahead(ulong squares)
         {
             return BitOps._6Vd(squares);
         }
 
-        public ulong _3Vc(ulong squares,int n)
+        public ulong AheadBy(ulong squares,int n)
         {
-            return n==0?squares:_3Vc(_2Vc(squares),n-1);
+            return n==0?squares:AheadBy(Ahead(squares),n-1);
         }
     }
 
     /// <summary>
     /// Moves squares left, towards the a file.
     /// </summary>
-    internal struct _9Fg:IMover<ulong>
+    internal struct LeftMover:IMover<ulong>
     {
-        public ulong _0Vc(ulong squares)
+        public ulong Behind(ulong squares)
         {
             return BitOps._6Vd(squares);
         }
 
-        public ulong _2Vc(ulong squares)
+        public ulong Ahead(ulong squares)
         {
             return BitOps._4Vd(squares);
         }
 
-        public ulong _3Vc(ulong squares,int n)
+        public ulong AheadBy(ulong squares,int n)
         {
-            return n==0?squares:_3Vc(_2Vc(squares),n-1);
+            return n==0?squares:AheadBy(Ahead(squares),n-1);
         }
     }
 }

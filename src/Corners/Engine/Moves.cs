@@ -35,7 +35,7 @@ namespace Corners.Engine {
     /// </summary>
     internal static class MoveFactory
     {
-        public static MoveStep _1Yd(PieceRef piece,BoardSize from,BoardSize to)
+        public static MoveStep CreateStep(PieceRef piece,BoardSize from,BoardSize to)
         {
             return new MoveStep(piece,from,to);
         }
@@ -51,7 +51,7 @@ namespace Corners.Engine {
         /// <summary>
         /// Appends a step.
         /// </summary>
-        public void _5he(MoveStep step)
+        public void AddStep(MoveStep step)
         {
             steps.Add(step);
         }
@@ -59,7 +59,7 @@ namespace Corners.Engine {
         /// <summary>
         /// The square the move starts from.
         /// </summary>
-        public BoardSize _6he()
+        public BoardSize From()
         {
             return steps[0].From;
         }
@@ -67,7 +67,7 @@ namespace Corners.Engine {
         /// <summary>
         /// The square the move ends on.
         /// </summary>
-        public BoardSize _7he()
+        public BoardSize To()
         {
             return steps[steps.Count-1].To;
         }
@@ -75,9 +75,9 @@ namespace Corners.Engine {
         /// <summary>
         /// The squares the move passes, named a1..h8 and joined by '-', as "a1-c1-c3".
         /// </summary>
-        public string _8he()
+        public string Notation()
         {
-            return string.Join("-",new[]{_6he()}.Concat(steps.Select(step=>step.To)).Select(square=>(char)('a'+square.X)+(square.Y+1).ToString()));
+            return string.Join("-",new[]{From()}.Concat(steps.Select(step=>step.To)).Select(square=>(char)('a'+square.X)+(square.Y+1).ToString()));
         }
     }
 
@@ -105,7 +105,7 @@ namespace Corners.Engine {
         /// <summary>
         /// Adds a move.
         /// </summary>
-        public void _0je(Move move)
+        public void AddMove(Move move)
         {
             Add(move);
         }
@@ -114,12 +114,12 @@ namespace Corners.Engine {
     /// <summary>
     /// Bit counting on bitboards.
     /// </summary>
-    internal static class _0Og
+    internal static class BitMath
     {
         /// <summary>
         /// The number of set bits.
         /// </summary>
-        public static int _1Oe(ulong bits)
+        public static int CountBits(ulong bits)
         {
             int count=0;
             for(;bits!=0;bits&=bits-1)
@@ -132,7 +132,7 @@ namespace Corners.Engine {
         /// <summary>
         /// The lowest set bit, alone.
         /// </summary>
-        public static ulong _5Oe(ulong bits)
+        public static ulong LowestBit(ulong bits)
         {
             return bits&(~bits+1);
         }

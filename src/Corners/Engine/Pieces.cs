@@ -7,8 +7,8 @@ namespace Corners.Engine {
     /// </summary>
     internal enum Side
     {
-        _6He,
-        _7He
+        White,
+        Black
     }
 
     /// <summary>
@@ -16,10 +16,10 @@ namespace Corners.Engine {
     /// </summary>
     internal enum MoveOutcome
     {
-        _4Ce,
-        _5Ce,
-        _6Ce,
-        _7Ce
+        InProgress,
+        WhiteWins,
+        BlackWins,
+        Draw
     }
 
     /// <summary>
@@ -33,11 +33,11 @@ namespace Corners.Engine {
 
         public MoveResult(MoveOutcome outcome,string message)
         {
-            _7Be=outcome;
+            Outcome=outcome;
             Message=message;
         }
 
-        public MoveOutcome _7Be
+        public MoveOutcome Outcome
         {
             get;
             private set;
@@ -53,9 +53,9 @@ namespace Corners.Engine {
     /// <summary>
     /// Piece kinds: a man, and a king, which a setup may hold though corners plays none.
     /// </summary>
-    internal enum _9Hg
+    internal enum PieceKind
     {
-        _2re,
+        Man,
         King
     }
 
@@ -64,7 +64,7 @@ namespace Corners.Engine {
     /// </summary>
     internal struct PieceRef
     {
-        public PieceRef(Side side,_9Hg kind,bool captured)
+        public PieceRef(Side side,PieceKind kind,bool captured)
         {
             Side=side;
             Kind=kind;
@@ -76,7 +76,7 @@ namespace Corners.Engine {
             get;
         }
 
-        public _9Hg Kind
+        public PieceKind Kind
         {
             get;
         }
@@ -112,12 +112,12 @@ namespace Corners.Engine {
     /// <summary>
     /// A position as one bitboard a side, bit index row*8+column.
     /// </summary>
-    internal struct _8Sg
+    internal struct BitBoard
     {
         private ulong white;
         private ulong black;
 
-        public _8Sg(ulong white,ulong black)
+        public BitBoard(ulong white,ulong black)
         {
             this.white=white;
             this.black=black;
@@ -127,11 +127,11 @@ namespace Corners.Engine {
         {
             get
             {
-                return side==Side._6He?white:black;
+                return side==Side.White?white:black;
             }
             set
             {
-                if(side==Side._6He)
+                if(side==Side.White)
                 {
                     white=value;
                 }
@@ -145,7 +145,7 @@ namespace Corners.Engine {
         /// <summary>
         /// The occupied squares.
         /// </summary>
-        public ulong _6Ze()
+        public ulong Occupied()
         {
             return white|black;
         }
@@ -153,7 +153,7 @@ namespace Corners.Engine {
         /// <summary>
         /// The empty squares.
         /// </summary>
-        public ulong _7Ze()
+        public ulong Empty()
         {
             return ~(white|black);
         }
@@ -162,7 +162,7 @@ namespace Corners.Engine {
     /// <summary>
     /// A setup: the pieces someone placed, counted by side and checked by kind.
     /// </summary>
-    internal class _8Hg
+    internal class Setup
     {
         private readonly List<PieceRef>pieces=new List<PieceRef>();
 
@@ -174,29 +174,29 @@ namespace Corners.Engine {
         /// <summary>
         /// The number of White's pieces.
         /// </summary>
-        public int _7pe
+        public int WhiteCount
         {
             get
             {
-                return pieces.FindAll(piece=>piece.Side==Side._6He).Count;
+                return pieces.FindAll(piece=>piece.Side==Side.White).Count;
             }
         }
 
         /// <summary>
         /// The number of Black's pieces.
         /// </summary>
-        public int _8pe
+        public int BlackCount
         {
             get
             {
-                return pieces.FindAll(piece=>piece.Side==Side._7He).Count;
+                return pieces.FindAll(piece=>piece.Side==Side.Black).Count;
             }
         }
 
         /// <summary>
         /// True when every piece is of the given kind.
         /// </summary>
-        public bool _4pe(_9Hg kind)
+        public bool AllOfKind(PieceKind kind)
         {
             return pieces.TrueForAll(piece=>piece.Kind==kind);
         }
@@ -205,9 +205,9 @@ namespace Corners.Engine {
     /// <summary>
     /// A setup that the rules refuse.
     /// </summary>
-    internal class _9Ng:Exception
+    internal class SetupException:Exception
     {
-        public _9Ng(string message):base(message)
+        public SetupException(string message):base(message)
         {
         }
     }

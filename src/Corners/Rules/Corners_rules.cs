@@ -11,7 +11,7 @@ namespace Corners.Rules {
     /// jumps over any occupied square, with the outcome decided by who fills the other side's
     /// starting squares.
     /// </summary>
-    internal class CornersMoveGenerator:_2Hg<_8Sg, ulong>,_0Lg<_8Sg,ulong,BitMoveBuffer>,_1Kg<_8Sg,ulong>,_0Kg,IGameRules
+    internal class CornersMoveGenerator:BoardGame<BitBoard, ulong>,IMoveCollector<BitBoard,ulong,BitMoveBuffer>,IMoveDescriber<BitBoard,ulong>,IMoveEncoder,IGameRules
     {
         private const int MaxMoves=30;
         private static readonly BoardSize BoardDimensions=new BoardSize(8,8);
@@ -26,14 +26,14 @@ namespace Corners.Rules {
         /// The setup the game began from; its two sides' squares are the homes that CheckMove
         /// compares against.
         /// </summary>
-        private _8Sg startPosition;
+        private BitBoard startPosition;
 
-        public CornersMoveGenerator(_8Sg position)
+        public CornersMoveGenerator(BitBoard position)
         {
             startPosition=position;
         }
 
-        public override MoveBuilder GenerateMoves(Side side,_8Sg position,int number)
+        public override MoveBuilder GenerateMoves(Side side,BitBoard position,int number)
         {
             MoveBuilder variants=new MoveBuilder(side,number);
             MoveRecorder movesCollector=new MoveRecorder(variants);
@@ -51,7 +51,7 @@ namespace Corners.Rules {
         /// <summary>
         /// Возвращает множество возможных ходов для данной позиции
         /// </summary>
-        public BitMoveBuffer CollectMoves(Side side,_8Sg position)
+        public BitMoveBuffer CollectMoves(Side side,BitBoard position)
         {
             BitMoveBuffer movesCollector=BitMoveBuffer.Create();
             CollectMoves(side,position,ref movesCollector);
@@ -63,7 +63,7 @@ namespace Corners.Rules {
         /// Regenerates the whole move list on every call, so an index taken from an earlier list is
         /// only valid while the position and side are unchanged.
         /// </summary>
-        protected override ulong GetMoveAt(Side side,_8Sg position,int index)
+        protected override ulong GetMoveAt(Side side,BitBoard position,int index)
         {
             BitMoveBuffer movesCollector=BitMoveBuffer.Create();
             CollectMoves(side,position,ref movesCollector);
@@ -78,7 +78,7 @@ namespace Corners.Rules {
             return move;
         }
 
-        public override ulong MoveToBits(Side side,_8Sg position,Move move)
+        public override ulong MoveToBits(Side side,BitBoard position,Move move)
         {
             return this.MoveToBits(move);
         }
@@ -87,12 +87,12 @@ namespace Corners.Rules {
         {
             // A plain move becomes two set bits, source and destination. Intermediate squares of a
             // jump chain are not encoded here.
-            ulong result=0x1ul<<BitOps._4Ud(move._6he())|0x1ul<<BitOps._4Ud(move._7he());
+            ulong result=0x1ul<<BitOps._4Ud(move.From())|0x1ul<<BitOps._4Ud(move.To());
 
             return result;
         }
 
-        public override Move FindMove(Side side,_8Sg position,ulong bits)
+        public override Move FindMove(Side side,BitBoard position,ulong bits)
         {
             BitMoveBuffer movesCollector=BitMoveBuffer.Create();
             CollectMoves(side,position,ref movesCollector);
@@ -110,50 +110,50 @@ namespace Corners.Rules {
 
             return variantsCollector[move];
         }
-        public string DescribeMove(Side side,_8Sg position,int number,ulong bits)
+        public string DescribeMove(Side side,BitBoard position,int number,ulong bits)
         {
             Move move=this.FindMove(side,position,bits);
-            return move._8he();
+            return move.Notation();
         }
 
         /// <summary>
         /// A setup is accepted only if each side's checker count matches the starting position and
         /// every piece is a man.
         /// </summary>
-        public override void ValidateMove(_8Hg setup,Side side)
+        public override void ValidateMove(Setup setup,Side side)
         {
-            int amountOfWhiteCheckersOnBoard=_0Og._1Oe(startPosition[Side._6He]);
-            if(amountOfWhiteCheckersOnBoard!=setup._7pe)
+            int amountOfWhiteCheckersOnBoard=BitMath.CountBits(startPosition[Side.White]);
+            if(amountOfWhiteCheckersOnBoard!=setup.WhiteCount)
             {
-                throw new _9Ng(string.Format(RuleMessages.WhiteCheckersMissing,amountOfWhiteCheckersOnBoard));
+                throw new SetupException(string.Format(RuleMessages.WhiteCheckersMissing,amountOfWhiteCheckersOnBoard));
             }
 
-            int amountOfBlackCheckersOnBoard=_0Og._1Oe(startPosition[Side._7He]);
-            if(amountOfBlackCheckersOnBoard!=setup._8pe)
+            int amountOfBlackCheckersOnBoard=BitMath.CountBits(startPosition[Side.Black]);
+            if(amountOfBlackCheckersOnBoard!=setup.BlackCount)
             {
-                throw new _9Ng(string.Format(RuleMessages.BlackCheckersMissing,amountOfBlackCheckersOnBoard));
+                throw new SetupException(string.Format(RuleMessages.BlackCheckersMissing,amountOfBlackCheckersOnBoard));
             }
 
-            if(!setup._4pe(_9Hg._2re))
+            if(!setup.AllOfKind(PieceKind.Man))
             {
-                throw new _9Ng(RuleMessages.OnlyMenMustPresent);
+                throw new SetupException(RuleMessages.OnlyMenMustPresent);
             }
         }
 
-        protected override _8Sg GetBoard()
+        protected override BitBoard GetBoard()
         {
             return startPosition;
         }
 
         protected override Side GetActiveSide()
         {
-            return Side._6He;
+            return Side.White;
         }
 
         /// <summary>
         /// The mover's bits toggle: its start goes off and its landing on.
         /// </summary>
-        protected override _8Sg ApplyMove(_8Sg position,Side side,ulong bits)
+        protected override BitBoard ApplyMove(BitBoard position,Side side,ulong bits)
         {
             position[side]^=bits;
             return position;
@@ -163,17 +163,17 @@ namespace Corners.Rules {
         /// Steps go first in four directions, then jumps; the order fixes move indices, which
         /// FindMove and GetMoveAt depend on.
         /// </summary>
-        private static void CollectMoves<TMoveCollection>(Side side,_8Sg position,ref TMoveCollection collection)
+        private static void CollectMoves<TMoveCollection>(Side side,BitBoard position,ref TMoveCollection collection)
         where TMoveCollection:IMoveCollection
         {
-            ulong occupied=position._6Ze();
-            ulong empty=position._7Ze();
+            ulong occupied=position.Occupied();
+            ulong empty=position.Empty();
             ulong checkers=position[side];
 
-            AddSimpleMoves<_5Fg,TMoveCollection>(side,empty,checkers,BitOps._1Xd,ref collection);
-            AddSimpleMoves<_6Fg,TMoveCollection>(side,empty,checkers,BitOps._4Xd,ref collection);
-            AddSimpleMoves<_0Gg,TMoveCollection>(side,empty,checkers,BitOps._7Xd,ref collection);
-            AddSimpleMoves<_9Fg,TMoveCollection>(side,empty,checkers,BitOps._8Xd,ref collection);
+            AddSimpleMoves<UpMover,TMoveCollection>(side,empty,checkers,BitOps._1Xd,ref collection);
+            AddSimpleMoves<DownMover,TMoveCollection>(side,empty,checkers,BitOps._4Xd,ref collection);
+            AddSimpleMoves<RightMover,TMoveCollection>(side,empty,checkers,BitOps._7Xd,ref collection);
+            AddSimpleMoves<LeftMover,TMoveCollection>(side,empty,checkers,BitOps._8Xd,ref collection);
 
             BitWorkList<ulong> chain=new BitWorkList<ulong>(ChainPool);
             try
@@ -192,7 +192,7 @@ BitOps._6Vd(BitOps._6Vd(empty)&occupied)
                 );
                 while(startCheckers!=0)
                 {
-                    ulong from=_0Og._5Oe(startCheckers);
+                    ulong from=BitMath.LowestBit(startCheckers);
 
                     ulong over=from;
                     // Target collects every square reached from this checker, so a chain never
@@ -207,10 +207,10 @@ BitOps._6Vd(BitOps._6Vd(empty)&occupied)
                         // it and restarts from there; when none does, the top square is popped and
                         // its parent is searched again.
                         if(
-                            TryAddJump<_5Fg,TMoveCollection>(side,empty,occupied,over,BitOps._1Xd,ref target,ref chain,ref collection) ||
-TryAddJump<_6Fg,TMoveCollection>(side,empty,occupied,over,BitOps._4Xd,ref target,ref chain,ref collection) ||
-TryAddJump<_0Gg,TMoveCollection>(side,empty,occupied,over,BitOps._7Xd,ref target,ref chain,ref collection) ||
-TryAddJump<_9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target,ref chain,ref collection)
+                            TryAddJump<UpMover,TMoveCollection>(side,empty,occupied,over,BitOps._1Xd,ref target,ref chain,ref collection) ||
+TryAddJump<DownMover,TMoveCollection>(side,empty,occupied,over,BitOps._4Xd,ref target,ref chain,ref collection) ||
+TryAddJump<RightMover,TMoveCollection>(side,empty,occupied,over,BitOps._7Xd,ref target,ref chain,ref collection) ||
+TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target,ref chain,ref collection)
                         )
                         {
                             continue;
@@ -235,60 +235,60 @@ TryAddJump<_9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target
             }
         }
 
-        public override MoveResult CheckMove(_8Sg position,Side side,int number)
+        public override MoveResult CheckMove(BitBoard position,Side side,int number)
         {
-            return CheckMove(startPosition,side,position,this._6Zc);
+            return CheckMove(startPosition,side,position,this.moveNumber);
         }
-        private static MoveResult CheckMove(_8Sg start,Side side,_8Sg current,int moveNumber)
+        private static MoveResult CheckMove(BitBoard start,Side side,BitBoard current,int moveNumber)
         {
             // A side has arrived when its set of squares exactly equals the opponent's starting
             // set.
-            bool blackArrived=current[Side._7He]==start[Side._6He];
+            bool blackArrived=current[Side.Black]==start[Side.White];
 
             // Only after White's move are both arrivals checked together, so Black reaching home
             // in reply on the same move number can tie.
-            if(side==Side._6He)
+            if(side==Side.White)
             {
-                bool whiteArrived=current[Side._6He]==start[Side._7He];
+                bool whiteArrived=current[Side.White]==start[Side.Black];
 
                 if(whiteArrived&&blackArrived)
                 {
-                    return new MoveResult(MoveOutcome._7Ce);
+                    return new MoveResult(MoveOutcome.Draw);
                 }
                 if(whiteArrived)
                 {
-                    return new MoveResult(MoveOutcome._5Ce);
+                    return new MoveResult(MoveOutcome.WhiteWins);
                 }
             }
 
             if(blackArrived)
             {
-                return new MoveResult(MoveOutcome._6Ce);
+                return new MoveResult(MoveOutcome.BlackWins);
             }
 
             // After move 25, a side still holding any of its own starting squares is penalised;
             // from move 30 (MaxMoves) the result becomes final.
             if(moveNumber>25)
             {
-                bool blackAtHome=(current[Side._7He]&start[Side._7He])!=0;
-                bool whiteAtHome=(current[Side._6He]&start[Side._6He])!=0;
+                bool blackAtHome=(current[Side.Black]&start[Side.Black])!=0;
+                bool whiteAtHome=(current[Side.White]&start[Side.White])!=0;
 
                 if(blackAtHome&&whiteAtHome)
                 {
-                    return new MoveResult(MoveOutcome._4Ce);
+                    return new MoveResult(MoveOutcome.InProgress);
                 }
                 if(blackAtHome)
                 {
-                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome._5Ce:MoveOutcome._4Ce,string.Format(RuleMessages.BlackStillHomeOnMove,moveNumber));
+                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome.WhiteWins:MoveOutcome.InProgress,string.Format(RuleMessages.BlackStillHomeOnMove,moveNumber));
                 }
                 if(whiteAtHome)
                 {
-                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome._6Ce:MoveOutcome._4Ce,string.Format(RuleMessages.WhiteStillHomeOnMove,moveNumber));
+                    return new MoveResult(moveNumber>=MaxMoves?MoveOutcome.BlackWins:MoveOutcome.InProgress,string.Format(RuleMessages.WhiteStillHomeOnMove,moveNumber));
                 }
             }
 
             // No arrival and no home penalty means the game simply continues.
-            return new MoveResult(MoveOutcome._4Ce);
+            return new MoveResult(MoveOutcome.InProgress);
         }
 
         protected override MovePath BuildPath(LinkedList<ulong>steps)
@@ -319,12 +319,12 @@ TryAddJump<_9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target
         {
             // Shifting the empty squares back one step and masking with own checkers finds
             // checkers whose neighbour in this direction is free.
-            ulong neighbours=mover._0Vc(empty)&checkers;
+            ulong neighbours=mover.Behind(empty)&checkers;
             while(neighbours!=0)
             {
-                ulong from=_0Og._5Oe(neighbours);
+                ulong from=BitMath.LowestBit(neighbours);
 
-                ulong target=mover._2Vc(from);
+                ulong target=mover.Ahead(from);
                 collection.AddMove(side,from,target);
 
                 neighbours^=from;
@@ -337,9 +337,9 @@ TryAddJump<_9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target
         {
             // True when the square next to this one is occupied and the square two steps away is
             // empty.
-            if((mover._0Vc(mover._0Vc(empty)&occupied)&from)!=0)
+            if((mover.Behind(mover.Behind(empty)&occupied)&from)!=0)
             {
-                ulong target=mover._3Vc(from,2);
+                ulong target=mover.AheadBy(from,2);
                 // A landing square already reached earlier in this search is refused, which keeps
                 // the chain search finite.
                 if((visited&target)!=0)
@@ -359,14 +359,14 @@ TryAddJump<_9Fg,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target
             return false;
         }
 
-    public MoveOutcome GetMoveResult(Side side,_8Sg position,int number)
+    public MoveOutcome GetMoveResult(Side side,BitBoard position,int number)
         {
-            return CheckMove(position,side,number)._7Be;
+            return CheckMove(position,side,number).Outcome;
         }
 
-    public MoveOutcome GetDefaultResult(Side side,_8Sg position)
+    public MoveOutcome GetDefaultResult(Side side,BitBoard position)
         {
-            return MoveOutcome._7Ce;
+            return MoveOutcome.Draw;
         }
     }
 

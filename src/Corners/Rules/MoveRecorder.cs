@@ -14,9 +14,9 @@ namespace Corners.Rules {
         public void AddMove(Side side,ulong from,ulong target)
         {
             Move move=new Move();
-            move._5he(MoveFactory._1Yd(new PieceRef(side,_9Hg._2re,false),BitOps._7Vd(from),BitOps._7Vd(target)));
+            move.AddStep(MoveFactory.CreateStep(new PieceRef(side,PieceKind.Man,false),BitOps._7Vd(from),BitOps._7Vd(target)));
 
-            this.moves._0je(move);
+            this.moves.AddMove(move);
         }
 
         /// <summary>
@@ -32,13 +32,13 @@ namespace Corners.Rules {
             for(int index=chain._1we()-2;index>=0;index--)
             {
                 BoardSize target=BitOps._7Vd(chain._7ve(index));
-                move._5he(MoveFactory._1Yd(new PieceRef(side,_9Hg._2re,false),current,target));
+                move.AddStep(MoveFactory.CreateStep(new PieceRef(side,PieceKind.Man,false),current,target));
                 current=target;
             }
 
-            move._5he(MoveFactory._1Yd(new PieceRef(side,_9Hg._2re,false),current,BitOps._7Vd(last)));
+            move.AddStep(MoveFactory.CreateStep(new PieceRef(side,PieceKind.Man,false),current,BitOps._7Vd(last)));
 
-            moves._0je(move);
+            moves.AddMove(move);
         }
     }
 }
