@@ -125,7 +125,7 @@ namespace Corners.Tests
             Assert.Equal(2, loaded.MoveNumber);
 
             var path = game.SavePath();
-            path[1] = _9Pg._7Te(Bit("a1") | Bit("a2"));
+            path[1] = PathStepConverter.FromBits(Bit("a1") | Bit("a2"));
             var error = Assert.ThrowsAny<Exception>(() => loaded.LoadPath(Start3x3, path));
             Assert.Equal("Move does not correspond to the current situation", error.Message);
         }

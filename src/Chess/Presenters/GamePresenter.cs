@@ -88,7 +88,7 @@ namespace Chess.Presenters
         {
             if (over)
                 return;
-            ulong bit = 1ul << BitOps._4Ud(square);
+            ulong bit = 1ul << BitOps.BitIndex(square);
             Side side = Game.ActiveSide;
             if ((Game.Position[side] & bit) != 0)
                 Selected = bit;
@@ -179,7 +179,7 @@ namespace Chess.Presenters
             }
             MovePath moves = new MovePath();
             foreach (string line in lines.Skip(8))
-                moves._6Re(new PathStep(line));
+                moves.AddStep(new PathStep(line));
             try
             {
                 Game.ValidateMove(setup, Side.White);

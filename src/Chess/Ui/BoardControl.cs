@@ -33,7 +33,7 @@ namespace Chess.Ui
                 for (int row = 0; row < size.Y; row++)
                 {
                     BoardSize square = Square(column, row);
-                    ulong bit = 1ul << BitOps._4Ud(square);
+                    ulong bit = 1ul << BitOps.BitIndex(square);
                     Rectangle cell = new Rectangle(column * width, row * height, width, height);
                     e.Graphics.FillRectangle((Presenter.Selected & bit) != 0 ? Brushes.Gold : (square.X + square.Y) % 2 == 0 ? Brushes.Sienna : Brushes.BurlyWood, cell);
                     cell.Inflate(-width / 8, -height / 8);

@@ -56,10 +56,7 @@ namespace Corners.Bits {
             }
         }
 
-        /// <summary>
-        /// Adds an item.
-        /// </summary>
-        public void _1te(T item)
+        public void Add(T item)
         {
             if(count==items.Length)
             {
@@ -71,15 +68,12 @@ namespace Corners.Bits {
         /// <summary>
         /// The index of an item, -1 when absent.
         /// </summary>
-        public int _4te(T item)
+        public int IndexOf(T item)
         {
             return Array.IndexOf(items,item,0,count);
         }
 
-        /// <summary>
-        /// The number of items.
-        /// </summary>
-        public int _7te
+        public int Count
         {
             get
             {
@@ -87,18 +81,12 @@ namespace Corners.Bits {
             }
         }
 
-        /// <summary>
-        /// Clears the list.
-        /// </summary>
-        public void _2te()
+        public void Clear()
         {
             count=0;
         }
 
-        /// <summary>
-        /// True when the list is empty.
-        /// </summary>
-        public bool _6te()
+        public bool IsEmpty()
         {
             return count==0;
         }
@@ -130,58 +118,40 @@ namespace Corners.Bits {
             store=new BitStore<T>(pool);
         }
 
-        /// <summary>
-        /// Pushes an entry.
-        /// </summary>
-        public void _4ve(T item)
+        public void Push(T item)
         {
-            store._1te(item);
+            store.Add(item);
         }
 
-        /// <summary>
-        /// The top entry.
-        /// </summary>
-        public T _6ve()
+        public T Peek()
         {
-            return _7ve(0);
+            return PeekAt(0);
         }
 
-        /// <summary>
-        /// Pops the top entry.
-        /// </summary>
-        public void _5ve()
+        public void Pop()
         {
             store.RemoveLast();
         }
 
-        /// <summary>
-        /// True when the stack is empty.
-        /// </summary>
-        public bool _8ve()
+        public bool IsEmpty()
         {
-            return store._6te();
+            return store.IsEmpty();
         }
 
-        /// <summary>
-        /// The number of entries.
-        /// </summary>
-        public int _1we()
+        public int Count()
         {
-            return store._7te;
+            return store.Count;
         }
 
         /// <summary>
         /// The entry i places below the top; 0 is the top.
         /// </summary>
-        public T _7ve(int i)
+        public T PeekAt(int i)
         {
-            return store[store._7te-1-i];
+            return store[store.Count-1-i];
         }
 
-        /// <summary>
-        /// The bottom entry.
-        /// </summary>
-        public T _3we()
+        public T Bottom()
         {
             return store[0];
         }

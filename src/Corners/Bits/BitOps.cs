@@ -9,39 +9,27 @@ namespace Corners.Bits {
         private const ulong FileA=0x0101010101010101ul;
         private const ulong FileH=0x8080808080808080ul;
 
-        public static readonly UpMover _1Xd=new UpMover();
-        public static readonly DownMover _4Xd=new DownMover();
-        public static readonly RightMover _7Xd=new RightMover();
-        public static readonly LeftMover _8Xd=new LeftMover();
+        public static readonly UpMover Up=new UpMover();
+        public static readonly DownMover Down=new DownMover();
+        public static readonly RightMover Right=new RightMover();
+        public static readonly LeftMover Left=new LeftMover();
 
-        /// <summary>
-        /// The squares whose neighbour one step up is in the set.
-        /// </summary>
-        public static ulong _6Ud(ulong squares)
+        public static ulong ShiftDown(ulong squares)
         {
             return squares>>8;
         }
 
-        /// <summary>
-        /// The squares whose neighbour one step down is in the set.
-        /// </summary>
-        public static ulong _0Vd(ulong squares)
+        public static ulong ShiftUp(ulong squares)
         {
             return squares<<8;
         }
 
-        /// <summary>
-        /// The squares whose neighbour one step right is in the set.
-        /// </summary>
-        public static ulong _4Vd(ulong squares)
+        public static ulong ShiftLeft(ulong squares)
         {
             return (squares>>1)&~FileH;
         }
 
-        /// <summary>
-        /// The squares whose neighbour one step left is in the set.
-        /// </summary>
-        public static ulong _6Vd(ulong squares)
+        public static ulong ShiftRight(ulong squares)
         {
             return (squares<<1)&~FileA;
         }
@@ -49,7 +37,7 @@ namespace Corners.Bits {
         /// <summary>
         /// The square of a one-bit set.
         /// </summary>
-        public static BoardSize _7Vd(ulong bit)
+        public static BoardSize SquareOf(ulong bit)
         {
             int index=0;
             while((bit>>index)>1)
@@ -59,10 +47,7 @@ namespace Corners.Bits {
             return new BoardSize(index%8,index/8);
         }
 
-        /// <summary>
-        /// The bit index of a square.
-        /// </summary>
-        public static int _4Ud(BoardSize square)
+        public static int BitIndex(BoardSize square)
         {
             return square.Y*8+square.X;
         }

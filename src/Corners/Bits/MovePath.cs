@@ -21,14 +21,14 @@ namespace Corners.Bits {
     /// <summary>
     /// Turns move bits into path steps and back.
     /// </summary>
-    internal static class _9Pg
+    internal static class PathStepConverter
     {
-        public static PathStep _7Te(ulong bits)
+        public static PathStep FromBits(ulong bits)
         {
             return new PathStep(bits.ToString("x"));
         }
 
-        public static ulong _9Ue(PathStep step)
+        public static ulong ToBits(PathStep step)
         {
             return ulong.Parse(step.Text,NumberStyles.HexNumber);
         }
@@ -39,10 +39,7 @@ namespace Corners.Bits {
     /// </summary>
     internal class MovePath:List<PathStep>
     {
-        /// <summary>
-        /// Adds a step.
-        /// </summary>
-        public void _6Re(PathStep step)
+        public void AddStep(PathStep step)
         {
             Add(step);
         }

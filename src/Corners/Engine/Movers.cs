@@ -29,12 +29,12 @@ namespace Corners.Engine {
     {
         public ulong Behind(ulong squares)
         {
-            return BitOps._6Ud(squares);
+            return BitOps.ShiftDown(squares);
         }
 
         public ulong Ahead(ulong squares)
         {
-            return BitOps._0Vd(squares);
+            return BitOps.ShiftUp(squares);
         }
 
         public ulong AheadBy(ulong squares,int n)
@@ -50,12 +50,12 @@ namespace Corners.Engine {
     {
         public ulong Behind(ulong squares)
         {
-            return BitOps._0Vd(squares);
+            return BitOps.ShiftUp(squares);
         }
 
         public ulong Ahead(ulong squares)
         {
-            return BitOps._6Ud(squares);
+            return BitOps.ShiftDown(squares);
         }
 
         public ulong AheadBy(ulong squares,int n)
@@ -71,12 +71,12 @@ namespace Corners.Engine {
     {
         public ulong Behind(ulong squares)
         {
-            return BitOps._4Vd(squares);
+            return BitOps.ShiftLeft(squares);
         }
 
         public ulong Ahead(ulong squares)
         {
-            return BitOps._6Vd(squares);
+            return BitOps.ShiftRight(squares);
         }
 
         public ulong AheadBy(ulong squares,int n)
@@ -92,12 +92,12 @@ namespace Corners.Engine {
     {
         public ulong Behind(ulong squares)
         {
-            return BitOps._6Vd(squares);
+            return BitOps.ShiftRight(squares);
         }
 
         public ulong Ahead(ulong squares)
         {
-            return BitOps._4Vd(squares);
+            return BitOps.ShiftLeft(squares);
         }
 
         public ulong AheadBy(ulong squares,int n)

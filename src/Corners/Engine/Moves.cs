@@ -48,9 +48,6 @@ namespace Corners.Engine {
     {
         private readonly List<MoveStep>steps=new List<MoveStep>();
 
-        /// <summary>
-        /// Appends a step.
-        /// </summary>
         public void AddStep(MoveStep step)
         {
             steps.Add(step);
@@ -102,9 +99,6 @@ namespace Corners.Engine {
             get;
         }
 
-        /// <summary>
-        /// Adds a move.
-        /// </summary>
         public void AddMove(Move move)
         {
             Add(move);
@@ -116,9 +110,6 @@ namespace Corners.Engine {
     /// </summary>
     internal static class BitMath
     {
-        /// <summary>
-        /// The number of set bits.
-        /// </summary>
         public static int CountBits(ulong bits)
         {
             int count=0;
@@ -129,9 +120,6 @@ namespace Corners.Engine {
             return count;
         }
 
-        /// <summary>
-        /// The lowest set bit, alone.
-        /// </summary>
         public static ulong LowestBit(ulong bits)
         {
             return bits&(~bits+1);

@@ -142,17 +142,11 @@ namespace Corners.Engine {
             }
         }
 
-        /// <summary>
-        /// The occupied squares.
-        /// </summary>
         public ulong Occupied()
         {
             return white|black;
         }
 
-        /// <summary>
-        /// The empty squares.
-        /// </summary>
         public ulong Empty()
         {
             return ~(white|black);
@@ -171,9 +165,6 @@ namespace Corners.Engine {
             pieces.Add(piece);
         }
 
-        /// <summary>
-        /// The number of White's pieces.
-        /// </summary>
         public int WhiteCount
         {
             get
@@ -182,9 +173,6 @@ namespace Corners.Engine {
             }
         }
 
-        /// <summary>
-        /// The number of Black's pieces.
-        /// </summary>
         public int BlackCount
         {
             get

@@ -87,7 +87,7 @@ namespace Corners.Rules {
         {
             // A plain move becomes two set bits, source and destination. Intermediate squares of a
             // jump chain are not encoded here.
-            ulong result=0x1ul<<BitOps._4Ud(move.From())|0x1ul<<BitOps._4Ud(move.To());
+            ulong result=0x1ul<<BitOps.BitIndex(move.From())|0x1ul<<BitOps.BitIndex(move.To());
 
             return result;
         }
@@ -170,10 +170,10 @@ namespace Corners.Rules {
             ulong empty=position.Empty();
             ulong checkers=position[side];
 
-            AddSimpleMoves<UpMover,TMoveCollection>(side,empty,checkers,BitOps._1Xd,ref collection);
-            AddSimpleMoves<DownMover,TMoveCollection>(side,empty,checkers,BitOps._4Xd,ref collection);
-            AddSimpleMoves<RightMover,TMoveCollection>(side,empty,checkers,BitOps._7Xd,ref collection);
-            AddSimpleMoves<LeftMover,TMoveCollection>(side,empty,checkers,BitOps._8Xd,ref collection);
+            AddSimpleMoves<UpMover,TMoveCollection>(side,empty,checkers,BitOps.Up,ref collection);
+            AddSimpleMoves<DownMover,TMoveCollection>(side,empty,checkers,BitOps.Down,ref collection);
+            AddSimpleMoves<RightMover,TMoveCollection>(side,empty,checkers,BitOps.Right,ref collection);
+            AddSimpleMoves<LeftMover,TMoveCollection>(side,empty,checkers,BitOps.Left,ref collection);
 
             BitWorkList<ulong> chain=new BitWorkList<ulong>(ChainPool);
             try
@@ -182,13 +182,13 @@ namespace Corners.Rules {
                 // beyond it in some direction, meaning they can start at least one jump.
                 ulong startCheckers=checkers&
                 (
-                    BitOps._6Ud(BitOps._6Ud(empty)&occupied)
+                    BitOps.ShiftDown(BitOps.ShiftDown(empty)&occupied)
                     |
-BitOps._0Vd(BitOps._0Vd(empty)&occupied)
+BitOps.ShiftUp(BitOps.ShiftUp(empty)&occupied)
                     |
-BitOps._4Vd(BitOps._4Vd(empty)&occupied)
+BitOps.ShiftLeft(BitOps.ShiftLeft(empty)&occupied)
                     |
-BitOps._6Vd(BitOps._6Vd(empty)&occupied)
+BitOps.ShiftRight(BitOps.ShiftRight(empty)&occupied)
                 );
                 while(startCheckers!=0)
                 {
@@ -199,26 +199,26 @@ BitOps._6Vd(BitOps._6Vd(empty)&occupied)
                     // lands twice on the same square and cannot loop.
                     ulong target=from;
 
-                    chain._4ve(from);
+                    chain.Push(from);
                     while(true)
                     {
-                        over=chain._6ve();
+                        over=chain.Peek();
                         // Depth-first walk: the first direction that yields a new landing pushes
                         // it and restarts from there; when none does, the top square is popped and
                         // its parent is searched again.
                         if(
-                            TryAddJump<UpMover,TMoveCollection>(side,empty,occupied,over,BitOps._1Xd,ref target,ref chain,ref collection) ||
-TryAddJump<DownMover,TMoveCollection>(side,empty,occupied,over,BitOps._4Xd,ref target,ref chain,ref collection) ||
-TryAddJump<RightMover,TMoveCollection>(side,empty,occupied,over,BitOps._7Xd,ref target,ref chain,ref collection) ||
-TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref target,ref chain,ref collection)
+                            TryAddJump<UpMover,TMoveCollection>(side,empty,occupied,over,BitOps.Up,ref target,ref chain,ref collection) ||
+TryAddJump<DownMover,TMoveCollection>(side,empty,occupied,over,BitOps.Down,ref target,ref chain,ref collection) ||
+TryAddJump<RightMover,TMoveCollection>(side,empty,occupied,over,BitOps.Right,ref target,ref chain,ref collection) ||
+TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps.Left,ref target,ref chain,ref collection)
                         )
                         {
                             continue;
                         }
-                        chain._5ve();
+                        chain.Pop();
                         // Once the chain is empty again, every continuation from this checker has
                         // been tried.
-                        if(chain._8ve())
+                        if(chain.IsEmpty())
                         {
                             break;
                         }
@@ -296,7 +296,7 @@ TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref t
             MovePath result=new MovePath();
             foreach(ulong step in steps)
             {
-                result._6Re(_9Pg._7Te(step));
+                result.AddStep(PathStepConverter.FromBits(step));
             }
 
             return result;
@@ -308,7 +308,7 @@ TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref t
 
             foreach(PathStep step in path)
             {
-                ulong bits=_9Pg._9Ue(step);
+                ulong bits=PathStepConverter.ToBits(step);
                 steps.AddLast(bits);
             }
         }
@@ -351,7 +351,7 @@ TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref t
                 // Each landing is recorded as a separate move, so a chain can stop at any jump
                 // along its path.
                 collection.AddChainMove(side,ref chain,target);
-                chain._4ve(target);
+                chain.Push(target);
 
                 return true;
             }
@@ -403,44 +403,44 @@ TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref t
 
         public void AddMove(Side side,ulong from,ulong target)
         {
-            this.store._1te(from|target);
+            this.store.Add(from|target);
         }
 
         public void AddChainMove(Side side,ref BitWorkList<ulong>chain,ulong target)
         {
             // The chain's bottom entry is the starting checker, so a jump move is stored as start
             // plus final landing, matching MoveToBits.
-            this.store._1te(chain._3we()|target);
+            this.store.Add(chain.Bottom()|target);
         }
 
         public int IndexOf(ulong bits)
         {
-            return this.store._4te(bits);
+            return this.store.IndexOf(bits);
         }
         public int Count
         {
             get
             {
-                return this.store._7te;
+                return this.store.Count;
             }
         }
         public void Reset()
         {
-            this.store._2te();
+            this.store.Clear();
             this.position=-1;
         }
         public bool IsEmpty
         {
             get
             {
-                return this.store._6te();
+                return this.store.IsEmpty();
             }
         }
         public bool HasSingleMove
         {
             get
             {
-                return this.store._7te==1;
+                return this.store.Count==1;
             }
         }
         /// <summary>
@@ -450,7 +450,7 @@ TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps._8Xd,ref t
         public bool TryGetNext(out ulong bits)
         {
             this.position+=1;
-            if(this.position>=this.store._7te)
+            if(this.position>=this.store.Count)
             {
                 bits=0;
                 return false;

@@ -14,7 +14,7 @@ namespace Corners.Rules {
         public void AddMove(Side side,ulong from,ulong target)
         {
             Move move=new Move();
-            move.AddStep(MoveFactory.CreateStep(new PieceRef(side,PieceKind.Man,false),BitOps._7Vd(from),BitOps._7Vd(target)));
+            move.AddStep(MoveFactory.CreateStep(new PieceRef(side,PieceKind.Man,false),BitOps.SquareOf(from),BitOps.SquareOf(target)));
 
             this.moves.AddMove(move);
         }
@@ -26,17 +26,17 @@ namespace Corners.Rules {
         public void AddChainMove(Side side,ref BitWorkList<ulong>chain,ulong last)
         {
             Move move=new Move();
-            BoardSize current=BitOps._7Vd(chain._3we());
+            BoardSize current=BitOps.SquareOf(chain.Bottom());
             // The top entry is skipped here because the last hop goes to the last argument added
             // afterward.
-            for(int index=chain._1we()-2;index>=0;index--)
+            for(int index=chain.Count()-2;index>=0;index--)
             {
-                BoardSize target=BitOps._7Vd(chain._7ve(index));
+                BoardSize target=BitOps.SquareOf(chain.PeekAt(index));
                 move.AddStep(MoveFactory.CreateStep(new PieceRef(side,PieceKind.Man,false),current,target));
                 current=target;
             }
 
-            move.AddStep(MoveFactory.CreateStep(new PieceRef(side,PieceKind.Man,false),current,BitOps._7Vd(last)));
+            move.AddStep(MoveFactory.CreateStep(new PieceRef(side,PieceKind.Man,false),current,BitOps.SquareOf(last)));
 
             moves.AddMove(move);
         }
