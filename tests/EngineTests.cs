@@ -103,7 +103,7 @@ namespace Corners.Tests
                     setup.Add(new PieceRef(Side.White, i == 0 ? kind : PieceKind.Man, false));
                 for (int i = 0; i < black; i++)
                     setup.Add(new PieceRef(Side.Black, PieceKind.Man, false));
-                return Record.Exception(() => game.ValidateMove(setup, Side.White))?.Message;
+                return Record.Exception(() => game.ValidateSetup(setup, Side.White))?.Message;
             };
             Assert.Null(refusal(9, 9, PieceKind.Man));
             Assert.Equal("White must have 9 checkers on the board", refusal(8, 9, PieceKind.Man));

@@ -16,18 +16,17 @@ namespace Chess.Presenters
     /// </summary>
     class GamePresenter : INotifyPropertyChanged
     {
-        private readonly string files;
+        private readonly string filter;
         private bool hints;
         private bool over;
         private string[] lastMoves;
         private TimeSpan[] spent;
         private DateTime turnStarted;
 
-        /// <param name="files">The variant's file-dialog filter.</param>
-        public GamePresenter(CornersMoveGenerator game, string files)
+        public GamePresenter(CornersMoveGenerator game, string filter)
         {
             Game = game;
-            this.files = files;
+            this.filter = filter;
             NewGame();
         }
 
@@ -135,7 +134,7 @@ namespace Chess.Presenters
 
         public void SaveGame()
         {
-            using (SaveFileDialog dialog = new SaveFileDialog { Filter = files })
+            using (SaveFileDialog dialog = new SaveFileDialog { Filter = filter })
                 if (dialog.ShowDialog() == DialogResult.OK)
                     Save(dialog.FileName);
         }
@@ -182,7 +181,7 @@ namespace Chess.Presenters
                 moves.AddStep(new PathStep(line));
             try
             {
-                Game.ValidateMove(setup, Side.White);
+                Game.ValidateSetup(setup, Side.White);
             }
             catch (SetupException error)
             {

@@ -26,16 +26,16 @@ namespace Chess.Ui
         internal static Form CreateWindow(string[] args, int screenWidth)
         {
             string variant = args.Length > 0 ? args[0] : "3x3";
-            string name = RuleMessages.Corners3x3, files = RuleMessages.Corners3x3Files;
+            string name = RuleMessages.Corners3x3, filter = RuleMessages.Corners3x3Files;
             if (variant == "4x3")
             {
                 name = RuleMessages.Corners4x3;
-                files = RuleMessages.Corners4x3Files;
+                filter = RuleMessages.Corners4x3Files;
             }
             else if (variant == "4x4")
             {
                 name = RuleMessages.Corners4x4;
-                files = RuleMessages.Corners4x4Files;
+                filter = RuleMessages.Corners4x4Files;
             }
             else
                 variant = "3x3";
@@ -47,7 +47,7 @@ namespace Chess.Ui
                     white |= 1ul << index;
                     black |= 1ul << (63 - index);
                 }
-            GamePresenter presenter = new GamePresenter(new CornersMoveGenerator(new BitBoard(white, black)), files);
+            GamePresenter presenter = new GamePresenter(new CornersMoveGenerator(new BitBoard(white, black)), filter);
             if (args.Length > 1)
                 presenter.Load(args[1]);
             GameView view = screenWidth < 320 ? new GameControl3x5(presenter) : new GameControl3x2(presenter);

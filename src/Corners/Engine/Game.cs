@@ -184,7 +184,7 @@ namespace Corners.Engine {
         /// <summary>
         /// Throws SetupException when the rules refuse the setup.
         /// </summary>
-        public abstract void ValidateMove(Setup setup,Side side);
+        public abstract void ValidateSetup(Setup setup,Side side);
 
         protected abstract TPos GetBoard();
 

@@ -120,7 +120,7 @@ namespace Corners.Rules {
         /// A setup is accepted only if each side's checker count matches the starting position and
         /// every piece is a man.
         /// </summary>
-        public override void ValidateMove(Setup setup,Side side)
+        public override void ValidateSetup(Setup setup,Side side)
         {
             int amountOfWhiteCheckersOnBoard=BitMath.CountBits(startPosition[Side.White]);
             if(amountOfWhiteCheckersOnBoard!=setup.WhiteCount)
