@@ -25,10 +25,7 @@ namespace Chess.Controls
         public static void BindCommands(Dictionary<MenuElement, GameCommand> commands)
         {
             foreach (KeyValuePair<MenuElement, GameCommand> pair in commands)
-            {
-                GameCommand command = pair.Value;
-                pair.Key.Click += (sender, e) => command();
-            }
+                pair.Key.Click += (sender, e) => pair.Value();
         }
 
         /// <summary>

@@ -87,9 +87,7 @@ namespace Corners.Rules {
         {
             // A plain move becomes two set bits, source and destination. Intermediate squares of a
             // jump chain are not encoded here.
-            ulong result=0x1ul<<BitOps.BitIndex(move.From())|0x1ul<<BitOps.BitIndex(move.To());
-
-            return result;
+            return 0x1ul<<BitOps.BitIndex(move.From())|0x1ul<<BitOps.BitIndex(move.To());
         }
 
         public override Move FindMove(Side side,BitBoard position,ulong bits)
@@ -112,8 +110,7 @@ namespace Corners.Rules {
         }
         public string DescribeMove(Side side,BitBoard position,int number,ulong bits)
         {
-            Move move=this.FindMove(side,position,bits);
-            return move.Notation();
+            return this.FindMove(side,position,bits).Notation();
         }
 
         /// <summary>
@@ -308,8 +305,7 @@ TryAddJump<LeftMover,TMoveCollection>(side,empty,occupied,over,BitOps.Left,ref t
 
             foreach(PathStep step in path)
             {
-                ulong bits=PathStepConverter.ToBits(step);
-                steps.AddLast(bits);
+                steps.AddLast(PathStepConverter.ToBits(step));
             }
         }
 
